@@ -1,0 +1,8 @@
+#region System
+
+
+#endregion
+
+public class EnemySkeleton : EnemyType
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Enemy))]
+public class GolemMoving : EnemyMoving
+{
+
+}

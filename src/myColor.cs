@@ -1,0 +1,15 @@
+/*
+ * Builds a Color from 0 to 255 channel values by scaling each with one fixed factor.
+ */
+using UnityEngine;
+
+public static class myColor
+{
+    const float multiple = 0.0039f;
+
+    public static Color GetColor(int r, int g, int b, int a = 255)
+    {
+        Color color = new Color(r * multiple, g * multiple, b * multiple, a * multiple);
+        return color;
+    }
+}
