@@ -75,6 +75,9 @@ public class AudioManager : MonoBehaviour
 
     public void SetSFXPitch(float ratio)
     {
+        sfxPitch = ratio;
+        sfxSource.pitch = sfxPitch;
+        sfxSource2.pitch = sfxPitch;
     }
 
     void Awake()

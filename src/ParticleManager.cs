@@ -211,7 +211,7 @@ public class ParticleManager : MonoBehaviour {
 			}
 		}
 	}
-	public void ParticleBurst(string name, int num, Vector3 pos, Quaternion rot, float scale)
+	public void ParticleBurst(string name, int num, Vector3 pos, Quaternion rot, float scale = 1f)
 	{
 		if (particleTable.ContainsKey(name)){
 			ParticleSystem _particle = particleTable[name];
@@ -306,7 +306,7 @@ public class ParticleManager : MonoBehaviour {
 			}
 		}
 	}
-	public void ParticlePlay(string name, Vector3 pos, Quaternion rot, float scale)
+	public void ParticlePlay(string name, Vector3 pos, Quaternion rot, float scale = 1f)
 	{
 		if (particleTable.ContainsKey(name)){
 			ParticleSystem _particle = particleTable[name];

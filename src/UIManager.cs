@@ -278,12 +278,20 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void OnSwipeToUseSkill()
     {
+        if (swipeToSkillText)
+        {
+            swipeToSkillText.SetActive(true);
+        }
     }
     /// <summary>
     /// 스킬을 사용할 수 있다는 UI를 끈다
     /// </summary>
     public void OffSwipeToUseSkill()
     {
+        if (swipeToSkillText)
+        {
+            swipeToSkillText.SetActive(false);
+        }
     }
     /// <summary>
     /// 리셋

@@ -1,0 +1,6 @@
+// What a watched rewarded video gives.
+public enum REWAREDTYPE
+{
+    ONEMORE,
+    GETCOIN
+}

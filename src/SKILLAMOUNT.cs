@@ -1,0 +1,6 @@
+// How many skills a hero has.
+public enum SKILLAMOUNT
+{
+    ONE,
+    TWO
+}
