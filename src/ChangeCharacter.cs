@@ -314,6 +314,8 @@ public class ChangeCharacter : MonoBehaviour {
 
 		Time.timeScale = 1;
 
+		GameManager.Instance.MoveStageStart ();
+		UIManager.Instance.ChangeCharacterPopupOff ();
 		gameObject.SetActive (false);
 	}
 

@@ -644,6 +644,13 @@ public class CharacterBarGroup : MonoBehaviour
 
     public void Stun(float time)
     {
+        isMoveStop = true;
+        foreach (var cha in characterList)
+        {
+            cha.StunOn();
+        }
+        CancelInvoke("StunOff");
+        Invoke("StunOff", time);
         GameManager.Instance.ShakeRotationCamera(time, 0.5f);
     }
     private void StunOff()

@@ -145,6 +145,10 @@ public class StageClearPopup : MonoBehaviour
 		Time.timeScale = 1f;
 		UIManager.Instance.ForMoveUIOff();
 		this.selectedCard.CardAbility2();
+		if (this.selectedCard.cardType != CARDTYPE.HERO)
+		{
+			GameManager.Instance.MoveStageStart();
+		}
 		base.gameObject.SetActive(false);
 		yield break;
 	}

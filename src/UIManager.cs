@@ -533,6 +533,8 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public void GameOver()
     {
+        PlayerInfo.Instance.SaveScore();
+        SocialPlatformManager.Instance.CheckScoreAchievement();
         ADSManager.Instance.ShowInterstitial();
         StartCoroutine(GameOverCoroutine());
     }
@@ -542,6 +544,7 @@ public class UIManager : MonoBehaviour
 
         yield return new WaitForSecondsRealtime(1.0f);
         Time.timeScale = 0.4f;
+        coinButton.gameObject.SetActive(PlayerInfo.Instance.CheckIsTimeCoinADS());
         if (scoreSceneObj != null)
         {
             scoreSceneObj.SetActive(true);

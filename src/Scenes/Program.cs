@@ -8,6 +8,9 @@ public static class Program
 {
     public static void Main(string[] args)
     {
+        // CROSS_MARKETING_HOST points the cross-marketing module at a server replacement, e.g. http://127.0.0.1:5055.
+        string host = Environment.GetEnvironmentVariable("CROSS_MARKETING_HOST");
+        if (!string.IsNullOrEmpty(host)) Percent.PercentHttp.HOST = host;
         RegisterScenes();
         SceneManager.LoadScene(0);
         CommandReader.Run(Console.In);
@@ -15,6 +18,7 @@ public static class Program
 
     public static void RegisterScenes()
     {
+        ResourcePrefabs.Register();
         PlayerLoop.RegisterScene("mainScene", MainScene.Build);
         PlayerLoop.RegisterScene("GameScene", GameScene.Build);
     }

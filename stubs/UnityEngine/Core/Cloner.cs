@@ -106,6 +106,21 @@ namespace UnityEngine
             return t.IsSerializable || t.IsValueType && t.Namespace == "UnityEngine";
         }
 
+        // Unity's serializer never leaves a serialized field of a script null: arrays and lists start empty, strings
+        // empty, and serializable classes as new instances.
+        internal static void InitSerialized(Component c)
+        {
+            if (c.GetType().Assembly == s_Engine) return;
+            foreach (FieldInfo f in Fields(c.GetType()))
+            {
+                if (f.GetValue(c) != null || f.FieldType.IsValueType || typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                Type t = f.FieldType;
+                if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t == typeof(string)) f.SetValue(c, "");
+                else if (!t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(t));
+            }
+        }
+
         static void CopyFields(object src, object dst, Dictionary<object, object> map)
         {
             foreach (FieldInfo f in Fields(src.GetType()))

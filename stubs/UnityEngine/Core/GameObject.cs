@@ -81,6 +81,7 @@ namespace UnityEngine
             }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
+            Cloner.InitSerialized(c);
             m_Components.Add(c);
             PlayerLoop.RegisterComponent(c);
             if (activeInHierarchy && !PlayerLoop.IsLoadingScene) Lifecycle.ActivateComponent(c);

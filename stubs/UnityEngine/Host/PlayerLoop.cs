@@ -211,10 +211,14 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
-        // Drops every object (persistent ones too) without messages, sets time back to zero and opens a fresh
+        // Ends a run that has not quit (OnApplicationQuit, as when play mode stops, so scripts drop their statics),
+        // drops every object (persistent ones too) without other messages, sets time back to zero and opens a fresh
         // PlayerPrefs file: the clean state each test starts from.
         public static void Reset(string playerPrefsFile = null)
         {
+            if (!QuitRequested)
+                foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+                    if (!mb.m_Destroyed && mb.m_Awoken) mb.CallMessage("OnApplicationQuit");
             foreach (GameObject go in AllObjects()) { go.m_Destroyed = true; foreach (Component c in go.m_Components) c.m_Destroyed = true; }
             s_Objects.Clear(); s_Behaviours.Clear(); s_EngineBehaviours.Clear(); s_PendingStart.Clear();
             s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroy.Clear(); s_Scenes.Clear(); s_Resources.Clear();

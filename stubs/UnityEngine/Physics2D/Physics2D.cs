@@ -1,5 +1,5 @@
 // Engine stand-in (written for this project): the 2D physics types the scripts use. Physics2D.Simulate is stepped
-// every fixed step by the player loop.
+// every fixed step by the player loop (the step itself is in Physics2DStep.cs).
 using System;
 using System.Collections.Generic;
 
@@ -18,6 +18,7 @@ namespace UnityEngine
         public float drag;
         public bool simulated = true;
         [NonSerialized] internal Vector2 m_Force;
+        public Rigidbody2D() { Physics2D.s_Bodies.Add(this); }
 
         public RigidbodyType2D bodyType { get { return isKinematic ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } set { isKinematic = value != RigidbodyType2D.Dynamic; } }
         public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+// The elementalist's meteor (SkillElementalMaster places it): it strikes where it lands, the monster there losing 35%
+// of its HP (Enemy), and is gone half a second later.
+public class MeteorBall : Ball
+{
+    void Start()
+    {
+        AudioManager.Instance.PlaySFX("arcmage_meteor");
+        ParticleManager.Instance.ParticlePlay("FireExplosion", transform.position, Quaternion.identity);
+        Destroy(gameObject, 0.5f);
+    }
+}

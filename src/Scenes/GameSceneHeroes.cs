@@ -1,0 +1,109 @@
+// The game scene's hero prefabs: one per CHARACTERTYPE, each with the skill scripts its type names, and the
+// effect prefabs those skills spawn.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using static SceneKit;
+
+public static class GameSceneHeroes
+{
+    static Transform root;
+    static GameObject infoSrc, fighterFx, reaperFx, necroFx, meteor, blizzard, druidAttack;
+
+    // A prefab part: parented before its components are added, so nothing under the inactive prefab root wakes.
+    public static GameObject Part(string name, Transform parent, params Type[] components)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        foreach (Type t in components) go.AddComponent(t);
+        return go;
+    }
+
+    // A trigger collider on a kinematic body: it touches blocks and monsters while code moves it.
+    public static GameObject Trigger(GameObject go)
+    {
+        go.GetComponent<Rigidbody2D>().isKinematic = true;
+        go.GetComponent<Collider2D>().isTrigger = true;
+        return go;
+    }
+
+    public static void Build(Transform prefabRoot, CharacterSpawnManager spawn)
+    {
+        root = prefabRoot;
+        infoSrc = Part("CharacterInfoCanvas", root, typeof(RectTransform), typeof(CharacterInfo));
+        CharacterInfo info = infoSrc.GetComponent<CharacterInfo>();
+        info.skillGauge = Part("SkillGauge", infoSrc.transform, typeof(RectTransform), typeof(Image), typeof(BlinkColorImage)).GetComponent<Image>();
+        info.healthGauge = Part("HealthGauge", infoSrc.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+        Set(info, "bci", info.skillGauge.GetComponent<BlinkColorImage>());
+
+        fighterFx = Part("FighterSkill", root);
+        reaperFx = Part("GrimReaperSkill", root, typeof(Animator));
+        necroFx = Part("NecroFoot", root, typeof(Animator));
+        Trigger(Part("Foot", necroFx.transform, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(NecroFootCollision)));
+        meteor = Trigger(Part("Meteor", root, typeof(MeteorBall), typeof(CircleCollider2D)));
+        blizzard = Part("Blizzard", root);
+        druidAttack = Trigger(Part("DruidAttack", root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(DruidFrontSkillAttack)));
+
+        spawn.mageSrc = Hero(CHARACTERTYPE.MAGE, SKILLTYPE.MAGIC, typeof(SkillFireBall));
+        spawn.warriorSrc = Hero(CHARACTERTYPE.WARRIOR, SKILLTYPE.PHYSICS);
+        spawn.archerSrc = Hero(CHARACTERTYPE.ARCHER, SKILLTYPE.PHYSICS);
+        spawn.thiefSrc = Hero(CHARACTERTYPE.THIEF, SKILLTYPE.PHYSICS);
+        spawn.musicanSrc = Hero(CHARACTERTYPE.MUSICIAN, SKILLTYPE.MAGIC);
+        spawn.healerSrc = Hero(CHARACTERTYPE.HEALER, SKILLTYPE.MAGIC, typeof(SkillHeal));
+        spawn.fighterSrc = Hero(CHARACTERTYPE.FIGHTER, SKILLTYPE.PHYSICS, typeof(SkillFighter));
+        spawn.grimReaperSrc = Hero(CHARACTERTYPE.GRIMREAPER, SKILLTYPE.MAGIC, typeof(SkillGrimReaper));
+        spawn.druidSrc = Hero(CHARACTERTYPE.DRUID, SKILLTYPE.MAGIC, typeof(SkillDruid));
+        spawn.elementalSrc = Hero(CHARACTERTYPE.ELEMENTALMASTER, SKILLTYPE.MAGIC, typeof(SkillElementalMaster));
+        spawn.mageWarriorSrc = Hero(CHARACTERTYPE.MAGEWARRIOR, SKILLTYPE.ALL);
+        spawn.mageWarriorSrc.GetComponent<Character>().skillAmount = SKILLAMOUNT.TWO;
+
+        GameObject go = spawn.berserkerSrc = Hero(CHARACTERTYPE.BERSERKER, SKILLTYPE.PHYSICS, typeof(SkillBerserker), typeof(SkillBerserkerBlood));
+        Two(go, go.GetComponent<SkillBerserkerBlood>());
+        go = spawn.necroSrc = Hero(CHARACTERTYPE.NECRO, SKILLTYPE.MAGIC, typeof(SkillNecroFoot));
+        Two(go, go.GetComponent<SkillNecroFoot>());
+
+        go = spawn.babarianSrc = Hero(CHARACTERTYPE.BABARIAN, SKILLTYPE.PHYSICS, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SkillBabarian));
+        Trigger(go).GetComponent<Collider2D>().enabled = false;
+        SkillBabarian bab = go.GetComponent<SkillBabarian>();
+        bab.whirlwindObj = Part("Whirlwind", go.transform);
+        bab.whirlwindObj.SetActive(false);
+        bab.whirlwindTrans = bab.whirlwindObj.transform;
+        bab.myModelObj = go.transform.Find("Model").gameObject;
+
+        go = spawn.jokerSrc = Hero(CHARACTERTYPE.JOKER, SKILLTYPE.ALL, typeof(SkillJoker), typeof(SkillFireBall), typeof(SkillHeal),
+            typeof(SkillFighter), typeof(SkillGrimReaper), typeof(SkillNecroFoot), typeof(SkillElementalMaster));
+        Set(go.GetComponent<Character>(), "mySkill", go.GetComponent<SkillJoker>());
+        go.GetComponent<SkillJoker>().skills = Array.FindAll(go.GetComponents<Skill>(), s => !(s is SkillJoker));
+    }
+
+    static GameObject Hero(CHARACTERTYPE type, SKILLTYPE status, params Type[] skills)
+    {
+        GameObject go = Part(type.ToString(), root, typeof(Character), typeof(CharacterHealth));
+        Character c = go.GetComponent<Character>();
+        c.myType = type;
+        c.statusType = status;
+        c.characterInfoCanvasSrc = infoSrc;
+        Part("Sprite", Part("Model", go.transform).transform, typeof(SpriteRenderer), typeof(RotateLocalZ));
+        c.stunBingBingObj = Part("StunBingBing", go.transform);
+        Part("SkillPS", go.transform, typeof(ParticleSystem));
+        foreach (Type t in skills) go.AddComponent(t);
+
+        SkillFighter f = go.GetComponent<SkillFighter>();
+        if (f) f.fighterSkillSrc = fighterFx;
+        SkillGrimReaper g = go.GetComponent<SkillGrimReaper>();
+        if (g) g.grimReaperSkillEffect = reaperFx;
+        SkillNecroFoot n = go.GetComponent<SkillNecroFoot>();
+        if (n) n.skillEffectSrc = necroFx;
+        SkillDruid d = go.GetComponent<SkillDruid>();
+        if (d) d.druidAttackSrc = druidAttack;
+        SkillElementalMaster e = go.GetComponent<SkillElementalMaster>();
+        if (e) { e.meteorObjectSrc = meteor; e.blizzardObjectSrc = blizzard; }
+        return go;
+    }
+
+    static void Two(GameObject go, Skill second)
+    {
+        go.GetComponent<Character>().skillAmount = SKILLAMOUNT.TWO;
+        Set(go.GetComponent<Character>(), "mySkill2", second);
+    }
+}
