@@ -105,6 +105,7 @@ public class BlockManager : MonoBehaviour {
         for (int i = 0; i < spawnBlockList.Count; i++) {
             spawnBlockList[i].SetActive(false);
         }
+        spawnBlockList.Clear();
     }
 
     public void RemoveSpawnList(GameObject obj) {

@@ -120,8 +120,8 @@ public class GameManager : MonoBehaviour
         if (isNewGame){
             //data from player info
 
-            EnemyManager.Instance.SpawnEnemy();
             BlockManager.Instance.Spawn(0);
+            EnemyManager.Instance.SpawnEnemy();
 
             BALLCOUNT = 1;
 

@@ -1,6 +1,5 @@
 // Builds the objects of the run's scene, GameScene (build index 1), as the engine's loader would.
 using System;
-using System.Collections.Generic;
 using EZObjectPools;
 using UnityEngine;
 using UnityEngine.UI;
@@ -42,6 +41,10 @@ public static class GameScene
         Box("LeftWall", null, -3.1f, 0f, 0.6f, 12f);
         Box("RightWall", null, 3.1f, 0f, 0.6f, 12f);
         Box("TopWall", null, 0f, 4.5f, 7f, 0.6f).tag = "TopWall";
+        BoxCollider2D deadZone = Box("BallDeadZone", null, 0f, -6f, 7f, 1f);
+        deadZone.isTrigger = true;
+        deadZone.gameObject.AddComponent<BallDeadZone>();
+        Physics2D.IgnoreLayerCollision(BallLayer, BallLayer);
 
         GameObject group = Obj("CharacterBarGroup", null, typeof(Rigidbody2D), typeof(CharacterBarGroup), typeof(CharacterBarPositionLimit));
         group.transform.position = new Vector3(0f, -3.8f, 0f);
@@ -50,8 +53,6 @@ public static class GameScene
         bar.collider2D = Box("Collider", group.transform, 0f, 0f, bar.boxSizeX, 1f);
         bar.collider2D.gameObject.tag = "Player";
         bar.collider2D.isTrigger = true;
-        bar.characterList = new List<Character>();
-        bar.barList = new List<Transform>();
         Set(bar, "barTrans", Obj("barTrans", group.transform).transform);
         Set(bar, "healParticleSrc", Obj("HealParticle", prefabs, typeof(ParticleSystem)));
         bar.magicBarSrc = Bar("MagicBar", prefabs, bar.boxSizeX);
@@ -59,6 +60,9 @@ public static class GameScene
         bar.allBarSrc = Bar("AllBar", prefabs, bar.boxSizeX);
         gm.characterBarGroup = bar;
     }
+
+    // Balls are kept on their own layer, which does not collide with itself (the project's layer settings).
+    const int BallLayer = 8;
 
     static BoxCollider2D Box(string name, Transform parent, float x, float y, float w, float h)
     {
@@ -133,6 +137,7 @@ public static class GameScene
     static GameObject BallPrefab(string name, Transform prefabs, Type type, CHARACTERTYPE charType)
     {
         GameObject go = Obj(name, prefabs, type, typeof(CircleCollider2D));
+        go.layer = BallLayer;
         Ball ball = (Ball)go.GetComponent(type);
         ball.collider2D = go.GetComponent<CircleCollider2D>();
         ((CircleCollider2D)ball.collider2D).radius = 0.15f;
@@ -154,9 +159,7 @@ public static class GameScene
         GameObject go = Obj(name, prefabs, type, typeof(BoxCollider2D));
         go.tag = "Block";
         go.GetComponent<BoxCollider2D>().size = new Vector2(0.56f, 0.6f);
-        Block block = (Block)go.GetComponent(type);
-        block.sprites = new Sprite[0];
-        Set(block, "spriteRenderer", Obj("Sprite", go.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>());
+        Set(go.GetComponent(type), "spriteRenderer", Obj("Sprite", go.transform, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>());
         return go;
     }
 
@@ -213,8 +216,7 @@ public static class GameScene
         Set(ui, "skillCutSrc", cut.gameObject);
         Pool(pools, "SkillCutScene", cut.gameObject);
 
-        GameObject damage = UI("DamageText", prefabs, typeof(Text), typeof(DamageText));
-        gm.damageTextSrc = damage;
+        gm.damageTextSrc = UI("DamageText", prefabs, typeof(Text), typeof(DamageText));
 
         StageClear(ui, canvas, hud);
         ChangeCharacterPopup(ui, canvas);

@@ -154,7 +154,7 @@ public class BallTests
 
             // Had a shot joined the ball set, its leaving would have emptied the set: the heroes gone, the run over.
             Assert.NotNull(near.transform.parent);
-            Assert.True(PlayerLoop.Errors.Count == 0, string.Join("\n", PlayerLoop.Errors));
+            Assert.Empty(PlayerLoop.Errors);
         }
     }
 
@@ -186,7 +186,7 @@ public class BallTests
             Catch(archer, cbg.characterList[2]);
             ArcherNormalBall extra = UnityEngine.Object.FindObjectOfType<ArcherNormalBall>();
             Assert.True(extra != null && extra.rigidbody2D.velocity.y > 0f);
-            Assert.True(PlayerLoop.Errors.Count == 0, string.Join("\n", PlayerLoop.Errors));
+            Assert.Empty(PlayerLoop.Errors);
         }
     }
 
@@ -220,7 +220,7 @@ public class BallTests
             muse.OnCollisionEnter2D(Hit(s_Monster));   // its hit on the monster charges every hero
             Assert.Equal(3f, musician.skillCoolTotalTime);
             Assert.Equal(healerCharge + 1f, healer.skillCoolTotalTime);
-            Assert.True(PlayerLoop.Errors.Count == 0, string.Join("\n", PlayerLoop.Errors));
+            Assert.Empty(PlayerLoop.Errors);
         }
     }
 
@@ -258,7 +258,7 @@ public class BallTests
             reaper.deathPercent = 100f;
             d.OnCollisionEnter2D(Hit(reaper.GetComponent<Collider2D>()));
             Assert.True(d.isDie);
-            Assert.True(PlayerLoop.Errors.Count == 0, string.Join("\n", PlayerLoop.Errors));
+            Assert.Empty(PlayerLoop.Errors);
         }
     }
 
@@ -288,7 +288,7 @@ public class BallTests
             Assert.False(go.activeSelf);
 
             Assert.NotNull(cbg.characterList[0].transform.parent);
-            Assert.True(PlayerLoop.Errors.Count == 0, string.Join("\n", PlayerLoop.Errors));
+            Assert.Empty(PlayerLoop.Errors);
         }
     }
 }

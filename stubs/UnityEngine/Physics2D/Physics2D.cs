@@ -66,7 +66,16 @@ namespace UnityEngine
         public static Vector2 gravity = new Vector2(0f, -9.81f);
         internal static void Simulate(float dt) { Step(dt); }
         static partial void Step(float dt);
-        internal static void Reset() { gravity = new Vector2(0f, -9.81f); ResetState(); }
+        internal static void Reset() { gravity = new Vector2(0f, -9.81f); s_Ignored.Clear(); ResetState(); }
+
+        // The project's layer collision matrix: pairs of layers whose colliders never touch.
+        static readonly HashSet<(int, int)> s_Ignored = new HashSet<(int, int)>();
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            (int, int) key = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
+            if (ignore) s_Ignored.Add(key); else s_Ignored.Remove(key);
+        }
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return s_Ignored.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2))); }
         static partial void ResetState();
     }
 }

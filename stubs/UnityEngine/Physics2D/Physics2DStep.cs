@@ -49,6 +49,7 @@ namespace UnityEngine
                 {
                     Shape a = shapes[i], b = shapes[j];
                     if ((a.body == null && b.body == null) || ReferenceEquals(a.body, b.body)) continue;
+                    if (GetIgnoreLayerCollision(a.col.gameObject.layer, b.col.gameObject.layer)) continue;
                     bool trigger = a.col.isTrigger || b.col.isTrigger;
                     float ia = InvMass(a.body), ib = InvMass(b.body);
                     if (!trigger && ia + ib == 0f) continue; // kinematic and static colliders do not collide
