@@ -259,7 +259,7 @@ public static class GameScene
         ui.stageClearObj = scp.gameObject;
         ui.scp = scp;
         scp.backImage = Image("backImage", scp.transform);
-        scp.bannerTrans = (RectTransform)UI("bannerTrans", scp.transform).transform;
+        scp.bannerTrans = (RectTransform)Text("bannerTrans", scp.transform, "Stage clear: pick a card").transform;
         Card[] cards = new Card[3];
         RectTransform[] rects = new RectTransform[3];
         for (int i = 0; i < 3; i++)
@@ -300,6 +300,8 @@ public static class GameScene
             Button b = Button("chars[" + i + "]", cc.transform, null);
             CharacterCard card = b.gameObject.AddComponent<CharacterCard>();
             b.onClick.AddListener(card.SelectChangeCharacter);
+            card.myButton = b;
+            card.myImage = b.GetComponent<Image>();
             card.bgImage = Image("bgImage", b.transform);
             card.maskImage = Image("maskImage", b.transform);
             card.textImage = Text("textImage", b.transform);
@@ -323,13 +325,13 @@ public static class GameScene
         om.gameObject.SetActive(false);
         Set(ui, "oneMorePopup", om.gameObject);
         om.backGround = Image("backGround", om.transform);
-        om.banner = (RectTransform)UI("banner", om.transform).transform;
+        om.banner = (RectTransform)Text("banner", om.transform, "One more try?").transform;
         om.noCard = (RectTransform)Button("OneMoreNo", om.transform, om.OneMoreNo).transform;
         om.noImgMask = Image("noImgMask", om.noCard);
-        om.noTextObject = Text("noTextObject", om.noCard).gameObject;
+        om.noTextObject = Text("noTextObject", om.noCard, "No").gameObject;
         om.yesCard = (RectTransform)Button("OneMoreYes", om.transform, om.OneMoreYes).transform;
         om.yesImgMask = Image("yesImgMask", om.yesCard);
-        om.yesTextObject = Text("yesTextObject", om.yesCard).gameObject;
+        om.yesTextObject = Text("yesTextObject", om.yesCard, "Yes: watch a video").gameObject;
     }
 
     // The score screen at the end of a run.
