@@ -1,29 +1,14 @@
 using UnityEngine;
 
 // The mage's fire rocket (SkillFireBall, pool "火球"); the monster loses 6% of its HP (Enemy).
-// A trigger that flies as fired (Fire(dir, true, false): outside the ball set) and ends on the monster or off the screen.
-public class FireBall : Ball
+public class FireBall : SkillShotBall
 {
-    void Update()
-    {
-        if (Mathf.Abs(transform.position.x) > 4f || Mathf.Abs(transform.position.y) > 6f)
-        {
-            gameObject.SetActive(false);
-        }
-    }
-
-    void OnTriggerEnter2D(Collider2D col)
+    protected override void OnTriggerEnter2D(Collider2D col)
     {
         if (col.CompareTag("Enemy"))
         {
             ParticleManager.Instance.ParticlePlay("FireExplosion", transform.position, Quaternion.identity);
-            // The monster reads this ball in its own trigger message, so the ball goes after both are sent.
-            Invoke("InActive", 0f);
         }
-    }
-
-    void InActive()
-    {
-        gameObject.SetActive(false);
+        base.OnTriggerEnter2D(col);
     }
 }

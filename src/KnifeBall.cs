@@ -1,31 +1,6 @@
-using UnityEngine;
-
 // The thief's poison blade; the monster loses 3% of its HP every dotInterval for durationTime (Enemy).
-// A trigger that flies as fired (Fire(dir, true, false): outside the ball set) and ends on the monster or off the screen.
-public class KnifeBall : Ball
+public class KnifeBall : SkillShotBall
 {
     public float durationTime = 3f;
     public float dotInterval = 0.5f;
-
-    void Update()
-    {
-        if (Mathf.Abs(transform.position.x) > 4f || Mathf.Abs(transform.position.y) > 6f)
-        {
-            gameObject.SetActive(false);
-        }
-    }
-
-    void OnTriggerEnter2D(Collider2D col)
-    {
-        if (col.CompareTag("Enemy"))
-        {
-            // The monster reads this ball in its own trigger message, so the ball goes after both are sent.
-            Invoke("InActive", 0f);
-        }
-    }
-
-    void InActive()
-    {
-        gameObject.SetActive(false);
-    }
 }

@@ -1,28 +1,4 @@
-using UnityEngine;
-
 // One of the archer's arrows; the monster loses 10% of its HP (Enemy).
-// A trigger that flies as fired (Fire(dir, true, false): outside the ball set) and ends on the monster or off the screen.
-public class MultiShotBall : Ball
+public class MultiShotBall : SkillShotBall
 {
-    void Update()
-    {
-        if (Mathf.Abs(transform.position.x) > 4f || Mathf.Abs(transform.position.y) > 6f)
-        {
-            gameObject.SetActive(false);
-        }
-    }
-
-    void OnTriggerEnter2D(Collider2D col)
-    {
-        if (col.CompareTag("Enemy"))
-        {
-            // The monster reads this ball in its own trigger message, so the ball goes after both are sent.
-            Invoke("InActive", 0f);
-        }
-    }
-
-    void InActive()
-    {
-        gameObject.SetActive(false);
-    }
 }
