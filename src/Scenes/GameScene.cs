@@ -26,7 +26,7 @@ public static class GameScene
         CharacterSpawnManager spawn = Obj("CharacterSpawnManager", null, typeof(CharacterSpawnManager)).GetComponent<CharacterSpawnManager>();
         ObjectPoolManager pools = Obj("ObjectPoolManager", null, typeof(ObjectPoolManager)).GetComponent<ObjectPoolManager>();
 
-        GameSceneHeroes.Build(prefabs, spawn);
+        GameSceneHeroes.Build(prefabs, spawn, pools.transform);
         GameSceneMonsters.Build(prefabs, enemies, pools);
         Field(gm, prefabs);
         Pools(gm, prefabs, pools.transform);

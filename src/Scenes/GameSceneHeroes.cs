@@ -1,6 +1,7 @@
 // The game scene's hero prefabs: one per CHARACTERTYPE, each with the skill scripts its type names, and the
 // effect prefabs those skills spawn.
 using System;
+using EZObjectPools;
 using UnityEngine;
 using UnityEngine.UI;
 using static SceneKit;
@@ -27,7 +28,15 @@ public static class GameSceneHeroes
         return go;
     }
 
-    public static void Build(Transform prefabRoot, CharacterSpawnManager spawn)
+    public static void Pool(Transform pools, string name, GameObject template)
+    {
+        EZObjectPool pool = Part(name, pools, typeof(EZObjectPool)).GetComponent<EZObjectPool>();
+        pool.PoolName = name;
+        pool.Template = template;
+        pool.AutoResize = true;
+    }
+
+    public static void Build(Transform prefabRoot, CharacterSpawnManager spawn, Transform pools)
     {
         root = prefabRoot;
         infoSrc = Part("CharacterInfoCanvas", root, typeof(RectTransform), typeof(CharacterInfo));
@@ -43,24 +52,33 @@ public static class GameSceneHeroes
         meteor = Trigger(Part("Meteor", root, typeof(MeteorBall), typeof(CircleCollider2D)));
         blizzard = Part("Blizzard", root);
         druidAttack = Trigger(Part("DruidAttack", root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(DruidFrontSkillAttack)));
+        foreach (Type t in new[] { typeof(SwardBall), typeof(MultiShotBall), typeof(KnifeBall) })
+            Pool(pools, t.Name, Trigger(Part(t.Name, root, typeof(Rigidbody2D), typeof(CircleCollider2D), t)));
 
         spawn.mageSrc = Hero(CHARACTERTYPE.MAGE, SKILLTYPE.MAGIC, typeof(SkillFireBall));
-        spawn.warriorSrc = Hero(CHARACTERTYPE.WARRIOR, SKILLTYPE.PHYSICS);
-        spawn.archerSrc = Hero(CHARACTERTYPE.ARCHER, SKILLTYPE.PHYSICS);
-        spawn.thiefSrc = Hero(CHARACTERTYPE.THIEF, SKILLTYPE.PHYSICS);
-        spawn.musicanSrc = Hero(CHARACTERTYPE.MUSICIAN, SKILLTYPE.MAGIC);
+        spawn.warriorSrc = Hero(CHARACTERTYPE.WARRIOR, SKILLTYPE.PHYSICS, typeof(SkillSward));
+        spawn.archerSrc = Hero(CHARACTERTYPE.ARCHER, SKILLTYPE.PHYSICS, typeof(SkillMultiShot));
+        spawn.thiefSrc = Hero(CHARACTERTYPE.THIEF, SKILLTYPE.PHYSICS, typeof(SkillKnife));
+        spawn.musicanSrc = Hero(CHARACTERTYPE.MUSICIAN, SKILLTYPE.MAGIC, typeof(SkillMusician));
         spawn.healerSrc = Hero(CHARACTERTYPE.HEALER, SKILLTYPE.MAGIC, typeof(SkillHeal));
         spawn.fighterSrc = Hero(CHARACTERTYPE.FIGHTER, SKILLTYPE.PHYSICS, typeof(SkillFighter));
         spawn.grimReaperSrc = Hero(CHARACTERTYPE.GRIMREAPER, SKILLTYPE.MAGIC, typeof(SkillGrimReaper));
         spawn.druidSrc = Hero(CHARACTERTYPE.DRUID, SKILLTYPE.MAGIC, typeof(SkillDruid));
         spawn.elementalSrc = Hero(CHARACTERTYPE.ELEMENTALMASTER, SKILLTYPE.MAGIC, typeof(SkillElementalMaster));
-        spawn.mageWarriorSrc = Hero(CHARACTERTYPE.MAGEWARRIOR, SKILLTYPE.ALL);
-        spawn.mageWarriorSrc.GetComponent<Character>().skillAmount = SKILLAMOUNT.TWO;
 
-        GameObject go = spawn.berserkerSrc = Hero(CHARACTERTYPE.BERSERKER, SKILLTYPE.PHYSICS, typeof(SkillBerserker), typeof(SkillBerserkerBlood));
+        // The mage warrior's thrust hits what its box meets at the monster; his magic, a column above him, every 0.4 s.
+        GameObject go = spawn.mageWarriorSrc = Hero(CHARACTERTYPE.MAGEWARRIOR, SKILLTYPE.ALL, typeof(SkillMageWarriorThrust), typeof(SkillMageWarriorMagic));
+        Two(go, go.GetComponent<SkillMageWarriorMagic>());
+        HitBox(Part("PhysicsCollision", go.transform, typeof(BoxCollider2D), typeof(MageWarriorPhysicsCollision)), 1f, new Vector2(1.2f, 1.6f));
+        HitBox(Part("MagicCollision", go.transform, typeof(BoxCollider2D), typeof(AudioSource), typeof(MageWarriorMagicCollision)), 5f, new Vector2(2f, 10f));
+
+        go = spawn.berserkerSrc = Hero(CHARACTERTYPE.BERSERKER, SKILLTYPE.PHYSICS, typeof(SkillBerserker), typeof(SkillBerserkerBlood));
         Two(go, go.GetComponent<SkillBerserkerBlood>());
-        go = spawn.necroSrc = Hero(CHARACTERTYPE.NECRO, SKILLTYPE.MAGIC, typeof(SkillNecroFoot));
+        go = spawn.necroSrc = Hero(CHARACTERTYPE.NECRO, SKILLTYPE.MAGIC, typeof(SkillNecroWall), typeof(SkillNecroFoot));
         Two(go, go.GetComponent<SkillNecroFoot>());
+        GameObject wall = Part("BoneWall", root, typeof(BoxCollider2D));
+        wall.GetComponent<BoxCollider2D>().size = new Vector2(5.6f, 0.3f);
+        go.GetComponent<SkillNecroWall>().wallSrc = wall;
 
         go = spawn.babarianSrc = Hero(CHARACTERTYPE.BABARIAN, SKILLTYPE.PHYSICS, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SkillBabarian));
         Trigger(go).GetComponent<Collider2D>().enabled = false;
@@ -99,6 +117,16 @@ public static class GameSceneHeroes
         SkillElementalMaster e = go.GetComponent<SkillElementalMaster>();
         if (e) { e.meteorObjectSrc = meteor; e.blizzardObjectSrc = blizzard; }
         return go;
+    }
+
+    // A hero's skill area: a trigger box the given height above him, off until the skill turns it on.
+    static void HitBox(GameObject go, float y, Vector2 size)
+    {
+        BoxCollider2D box = go.GetComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = size;
+        box.enabled = false;
+        go.transform.localPosition = new Vector3(0f, y, 0f);
     }
 
     static void Two(GameObject go, Skill second)

@@ -1,7 +1,6 @@
 // The game scene's monster prefabs: one per ENEMYTYPE, four tiers of each kind, a higher tier casting more of its
 // kind's skills; and the prefabs and pools those skills ask for.
 using System;
-using EZObjectPools;
 using UnityEngine;
 using static GameSceneHeroes;
 using static SceneKit;
@@ -44,13 +43,13 @@ public static class GameSceneMonsters
             }
 
         Transform p = pools.transform;
-        GameObject mucus = Shot("SlimeMucus", typeof(SlimeMucusBall));
+        GameObject mucus = Shot("SlimeMucus", typeof(SlimeMucusBall), 10f);
         for (int i = 1; i <= 4; i++) Part("Mucus" + i, mucus.transform); // SetMucus(slimeNumber) shows child slimeNumber
         Pool(p, "SlimeMucus", mucus);
-        Pool(p, "GolemRock", Shot("GolemRock", typeof(GolemRockBall)));
-        Pool(p, "SkeletonSward", Shot("SkeletonSward", typeof(SkeletonSwardBall)));
-        Pool(p, "GoblinBomb", Shot("GoblinBomb", typeof(EnemyBall)));
-        Pool(p, enemies.Goblin_1.GetComponent<GoblinThorwRock>().rockName, Shot("GoblinRock", typeof(EnemyBall)));
+        Pool(p, "GolemRock", Shot("GolemRock", typeof(GolemRockBall), 20f));
+        Pool(p, "SkeletonSward", Shot("SkeletonSward", typeof(SkeletonSwardBall), 15f));
+        Pool(p, "GoblinBomb", Shot("GoblinBomb", typeof(EnemyBall), 15f));
+        Pool(p, enemies.Goblin_1.GetComponent<GoblinThorwRock>().rockName, Shot("GoblinRock", typeof(EnemyBall), 10f));
         GameObject rocket = Part("GoblinRocket", root, typeof(GoblinRocketObj));
         rocket.GetComponent<GoblinRocketObj>().rocketAttackSrc = Shot("GoblinRocketAttack", typeof(EnemyGoblinBombAttack));
         Pool(p, "GoblinRocket", rocket);
@@ -74,11 +73,13 @@ public static class GameSceneMonsters
         return go;
     }
 
-    // A monster's shot: tag "EnemyAttack", a trigger collider and a body without gravity.
-    static GameObject Shot(string name, Type script)
+    // A monster's shot: tag "EnemyAttack", a trigger collider and a body without gravity; a ball shot hurts the hero it
+    // meets by its damage (of 100 hp).
+    static GameObject Shot(string name, Type script, float damage = 0f)
     {
         GameObject go = Trigger(Part(name, root, typeof(Rigidbody2D), typeof(CircleCollider2D), script));
         go.tag = "EnemyAttack";
+        if (damage > 0f) go.GetComponent<Ball>().startDamage = damage;
         go.GetComponent<Rigidbody2D>().gravityScale = 0f;
         return go;
     }
@@ -90,14 +91,6 @@ public static class GameSceneMonsters
         go.GetComponent<Rigidbody2D>().mass = 8f; // the spawn jump's impulse of 40 then lifts it about 5 units a second
         go.GetComponent<SlimeHpMucus>().modelTrans = Part("Model", go.transform, typeof(SpriteRenderer)).transform;
         return go;
-    }
-
-    static void Pool(Transform pools, string name, GameObject template)
-    {
-        EZObjectPool pool = Part(name, pools, typeof(EZObjectPool)).GetComponent<EZObjectPool>();
-        pool.PoolName = name;
-        pool.Template = template;
-        pool.AutoResize = true;
     }
 
     // Gives a monster's skills their prefabs and the objects they spawn from.

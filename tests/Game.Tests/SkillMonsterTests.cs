@@ -1,0 +1,223 @@
+// The run's jobs G4 (hero skills) and G5 (monsters), played from the start: the hero chosen on the menu's cards, a
+// launch, then the heroes' skills and the monsters' skills through the game scene's builder and the player loop.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class SkillMonsterTests
+{
+    // The menu's Play, then Select on the focused card (the mage) starts a new run; the tutorial closed.
+    static Harness NewRun()
+    {
+        Harness h = new Harness().Start();
+        h.Run("click Play", "wait 3", "click btnPlay", "wait 1", "click tutorialObj");
+        return h;
+    }
+
+    static bool Shown(string name) { return Harness.Find(name) != null; }
+    static int Count<T>() { return Object.FindObjectsOfType(typeof(T)).Length; }
+
+    static float Hp(Enemy e)
+    {
+        return (float)typeof(EnemyHealth).GetField("hpNow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(e.enemyHealth);
+    }
+
+    // The player keeps the hero bar under the lowest hero ball until done (or for at most the given time).
+    static void Play(Harness h, float seconds, Func<bool> done)
+    {
+        Transform bar = GameManager.Instance.characterBarGroup.transform;
+        float scale = Screen.height / (2f * Camera.main.orthographicSize);
+        for (float t = 0f; t < seconds && !done(); t += 0.2f)
+        {
+            Ball low = Object.FindObjectsOfType(typeof(Ball)).Cast<Ball>().Where(b => !(b is EnemyBall))
+                .OrderBy(b => b.transform.position.y).FirstOrDefault();
+            float x = low == null ? bar.position.x : low.transform.position.x;
+            if (low != null && low.rigidbody2D.velocity.y < 0f)
+            {
+                x += low.rigidbody2D.velocity.x * (low.transform.position.y - bar.position.y - 0.9f) / -low.rigidbody2D.velocity.y;
+                x = Mathf.PingPong(x + 2.65f, 5.3f) - 2.65f;
+            }
+            h.Run(string.Format(CultureInfo.InvariantCulture, "drag touchManager {0} 0", (x - bar.position.x) * scale));
+        }
+    }
+
+    [Fact]
+    public void G4_HeroSkills_ChargeSwipeTapCutSceneEffect_EveryHero()
+    {
+        using (Harness h = NewRun())
+        {
+            GameManager gm = GameManager.Instance;
+            Character mage = gm.characterBarGroup.characterList[0];
+            Enemy monster = EnemyManager.Instance.bossEnemy;
+            monster.enemyHealth.SetMaxHp(1000f); // a monster that lasts while the skill charges
+            h.Run("drag ballShootTouch 0 -300");
+            Play(h, 90f, () => mage.SkillCoolRatio() >= 1f);
+            h.Run("wait 0.1");
+            Assert.True(Shown("swipeToSkillText"));
+
+            // A swipe up: the black screen, time slowed almost to a stop, the charged hero's button.
+            h.Run("drag touchManager 0 400", "wait 0.2");
+            Assert.True(Time.timeScale < 0.1f && Shown("blackScreen") && Shown("buttons[0]") && !Shown("buttons2[0]"));
+            float hp = Hp(monster);
+            h.Run("click buttons[0]", "wait 0.1");
+            Assert.True(mage.SkillCoolRatio() < 1f);   // the charge spent
+            Assert.Single(Object.FindObjectsOfType(typeof(SkillCutScene)));
+            Assert.False(Shown("skillUIGroup"));
+            h.Run("wait 3");
+            Assert.True(Hp(monster) < hp);   // the fire rockets hit
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Empty(Object.FindObjectsOfType(typeof(SkillCutScene)));
+            Assert.Empty(PlayerLoop.Errors);
+
+            // Every hero joins beside the mage, under the monster, fires each of his skills (its cut scene shown; the monster
+            // hurt but by the buff, the heal and the joker's draw) and leaves.
+            Harness.Find("BallDeadZone").SetActive(false); // balls stay in play, so time runs on
+            monster.GetComponent<EnemyType>().StopAllCoroutines();   // the monster casts no more, so it stays in reach
+            float scale = Screen.height / (2f * Camera.main.orthographicSize);
+            foreach (CHARACTERTYPE type in Enum.GetValues(typeof(CHARACTERTYPE)))
+            {
+                if (type == CHARACTERTYPE.CHARACTERTYPE_END) continue;
+                gm.AddCharacter(type);
+                monster.enemyHealth.SetMaxHp(1000f);
+                Character hero = gm.characterBarGroup.characterList.Last();
+                h.Run("wait 1");
+                h.Run(string.Format(CultureInfo.InvariantCulture, "drag touchManager {0} 0", (monster.transform.position.x - hero.transform.position.x) * scale));
+                int cuts = 0;
+                foreach (Action skill in hero.skillAmount == SKILLAMOUNT.TWO ? new Action[] { hero.Skill, hero.Skill2 } : new Action[] { hero.Skill })
+                {
+                    hero.AddSkillCoolTime(1000f);
+                    skill();
+                    h.Run("wait 0.1");
+                    cuts += Count<SkillCutScene>();
+                    h.Run("wait 3");
+                }
+                Assert.Equal(hero.skillAmount == SKILLAMOUNT.TWO ? 2 : 1, cuts);
+                Assert.True(Hp(monster) < 990f || type == CHARACTERTYPE.MUSICIAN || type == CHARACTERTYPE.HEALER || type == CHARACTERTYPE.JOKER, type + " hurts the monster");
+                Assert.Equal(1f, Time.timeScale);
+                Assert.Empty(PlayerLoop.Errors);
+                gm.characterBarGroup.RemoveCharacter(hero);
+                h.Run("wait 2");
+            }
+        }
+    }
+
+    // The necromancer's bone wall: a ball that falls past the heroes bounces back up off it while it stands.
+    [Fact]
+    public void NecroBoneWall_BouncesBallsThatPassTheHeroesBackUp()
+    {
+        using (Harness h = NewRun())
+        {
+            GameManager gm = GameManager.Instance;
+            Harness.Find("BallDeadZone").SetActive(false); // the launched ball stays in play, so time runs on
+            h.Run("drag ballShootTouch 0 -300");
+            gm.AddCharacter(CHARACTERTYPE.NECRO);
+            Character necro = gm.characterBarGroup.characterList.Last();
+            necro.AddSkillCoolTime(1000f);
+            necro.Skill();
+            h.Run("drag touchManager -2000 0", "wait 1.6");
+
+            GameObject go;
+            ObjectPoolManager.TryGetNextObject("Ball", new Vector3(2f, -3.5f, 0f), Quaternion.identity, out go);
+            Ball ball = go.GetComponent<Ball>();
+            ball.Fire(Vector3.down);
+            h.Run("wait 0.3");
+            Assert.True(go.activeSelf && ball.rigidbody2D.velocity.y > 0f && ball.transform.position.y > -5f);
+            h.Run("wait 5");
+            Assert.DoesNotContain(Object.FindObjectsOfType(typeof(BoxCollider2D)), b => b.name.StartsWith("BoneWall"));
+            Assert.Empty(PlayerLoop.Errors);
+        }
+    }
+
+    static bool Any<T>(Func<T, bool> which = null) { return Object.FindObjectsOfType(typeof(T)).Cast<T>().Any(which ?? (x => true)); }
+
+    // What each monster skill leaves behind while it is cast.
+    static readonly Dictionary<Type, Func<Enemy, bool>> Signs = new Dictionary<Type, Func<Enemy, bool>>
+    {
+        { typeof(SlimeFire), e => Any<SlimeMucusBall>() }, { typeof(SlimeRadialFire), e => Any<SlimeMucusBall>() },
+        { typeof(SlimeSpawnMini), e => Any<EnemySlime_mini>() }, { typeof(SlimeSpawnHpMucus), e => Any<SlimeHpMucus>() },
+        { typeof(GolemRadialFire), e => Any<GolemRockBall>() }, { typeof(GolemShockWave), e => Any<ParticleCollision>() },
+        { typeof(GolemCharge), e => Any<EnemyCharge>() }, { typeof(GolemDefence), e => Any<GolemDefenceSkill>() },
+        { typeof(MimicCharge), e => Any<EnemyCharge>() }, { typeof(MimicInvincible), e => e.isInvincible },
+        { typeof(MimicJunkOpen), e => Any<MimicJunkSpawner>() }, { typeof(MimicAlterEgo), e => Any<MimicAlterEgoObject>() },
+        { typeof(SkeletonThrowSward), e => Any<SkeletonSwardBall>() }, { typeof(SkeletonCharge), e => Any<EnemyCharge>() },
+        { typeof(SkeletonShield), e => Any<SkeletonShieldSkill>() }, { typeof(SkeletonSpawnMini), e => Any<EnemySkeleton_mini>() },
+        { typeof(GoblinThorwRock), e => Any<EnemyBall>(b => b.name.StartsWith("GoblinRock")) },
+        { typeof(GoblinThorwBomb), e => Any<EnemyBall>(b => b.name.StartsWith("GoblinBomb")) },
+        { typeof(GoblinRocket), e => Any<GoblinRocketObj>() }, { typeof(GoblinGold), e => Any<GoldGoblinObject>() },
+    };
+
+    [Fact]
+    public void G5_Monsters_EachKindMovesCastsHurtsStuns_HeroDiesLeavesBar_KillEndsStage()
+    {
+        using (Harness h = NewRun())
+        {
+            GameManager gm = GameManager.Instance;
+            CharacterBarGroup bar = gm.characterBarGroup;
+            gm.AddCharacter(CHARACTERTYPE.WARRIOR);
+            Character warrior = bar.characterList[1];
+            Harness.Find("BallDeadZone").SetActive(false); // the launched ball stays in play, so time runs on
+            h.Run("drag ballShootTouch 0 300");            // launched down, away from the monsters
+            bool hurt = false, stunned = false;
+            Action<float, Func<bool>> run = (seconds, sign) =>
+            {
+                bool seen = false;
+                for (float t = 0f; t < seconds; t += 0.1f)
+                {
+                    h.Run("wait 0.1");
+                    seen |= sign();
+                    hurt |= bar.characterList.Any(c => c.HealthRatio() < 1f);
+                    stunned |= bar.isMoveStop;
+                }
+                Assert.True(seen);
+            };
+
+            Enemy boss = null;
+            foreach (ENEMYTYPE type in new[] { ENEMYTYPE.SLIME_4, ENEMYTYPE.MIMIC_4, ENEMYTYPE.SKELETON_4, ENEMYTYPE.GOBLIN_4, ENEMYTYPE.GOLEM_4 })
+            {
+                EnemyManager.Instance.AllInActiveEnemy();
+                StageManager.Instance.Reset();
+                EnemyManager.Instance.SpawnEnemy(type);
+                boss = EnemyManager.Instance.bossEnemy;
+                boss.enemyHealth.SetMaxHp(1000f);
+                h.Run("wait 2");
+                Vector3 at = boss.transform.position;
+                run(2f, () => boss.transform.position != at);   // it moves
+                EnemyType kind = boss.GetComponent<EnemyType>();
+                foreach (EnemySkill skill in boss.GetComponents<EnemySkill>())
+                {
+                    kind.StopAllCoroutines();   // no cast of its own meanwhile
+                    skill.Skill();
+                    run(5f, () => Signs[skill.GetType()](boss));
+                    bar.HealMyCharacter(1f);   // the party kept alive for the next skill
+                }
+                kind.StopAllCoroutines();
+                foreach (EnemyType mini in Object.FindObjectsOfType(typeof(EnemyType)).Cast<EnemyType>().Where(m => m != kind).ToList())
+                {
+                    Vector3 from = mini.transform.position;
+                    run(2f, () => mini.transform.position != from);
+                }
+                Assert.Empty(PlayerLoop.Errors);
+            }
+            Assert.True(hurt && stunned);
+
+            // A hero at almost no HP falls to the golem's charge and leaves the bar; the other stays.
+            h.Run("wait 0.5");   // the last heal done
+            warrior.health.SetHp(0.01f);
+            boss.GetComponent<EnemyType>().StopAllCoroutines();
+            boss.GetComponent<GolemCharge>().Skill();
+            run(5f, () => warrior.isDie);
+            Assert.Equal(new[] { CHARACTERTYPE.MAGE }, bar.characterList.Select(c => c.myType));
+
+            // The monster killed: the stage is cleared and its cards come up.
+            boss.HurtDamagePercent(1f);
+            h.Run("wait 3");
+            Assert.True(gm.isStageClear && Shown("stageClearObj"));
+            Assert.Empty(PlayerLoop.Errors);
+        }
+    }
+}
