@@ -12,6 +12,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Player;
 
 public class EndOfRunTests
 {
@@ -24,41 +25,17 @@ public class EndOfRunTests
         return h;
     }
 
-    static List<Ball> Balls()
-    {
-        return Object.FindObjectsOfType(typeof(Ball)).Cast<Ball>().Where(b => !(b is EnemyBall)).ToList();
-    }
-
-    static string Drag(string name, float worldX)
-    {
-        float scale = Screen.height / (2f * Camera.main.orthographicSize);
-        return string.Format(CultureInfo.InvariantCulture, "drag {0} {1} 0", name, worldX * scale);
-    }
-
     static void WaitFor(Harness h, Func<bool> done)
     {
         for (int i = 0; i < 200 && !done(); i++) h.Run("wait 0.1");
         Assert.True(done());
     }
 
-    // The launch, then the player keeps the bar under the lowest ball or coin until the stage is cleared (as RunTests).
+    // The launch, then the player keeps the bar under the lowest ball or coin until the stage is cleared.
     static void PlayStage(Harness h)
     {
         h.Run("drag ballShootTouch 0 -300");
-        Transform bar = GameManager.Instance.characterBarGroup.transform;
-        for (float t = 0f; t < 60f && !GameManager.Instance.isStageClear; t += 0.2f)
-        {
-            Component low = Balls().Cast<Component>().Concat(Object.FindObjectsOfType(typeof(ShootObject)).Cast<Component>())
-                .OrderBy(c => c.transform.position.y).FirstOrDefault();
-            float x = low == null ? bar.position.x : low.transform.position.x;
-            Rigidbody2D body = low == null ? null : low.GetComponent<Rigidbody2D>();
-            if (body != null && body.velocity.y < 0f)
-            {
-                x += body.velocity.x * (low.transform.position.y - bar.position.y - 0.9f) / -body.velocity.y;
-                x = Mathf.PingPong(x + 2.65f, 5.3f) - 2.65f;
-            }
-            h.Run(Drag("touchManager", x - bar.position.x));
-        }
+        Play(h, 60f, () => GameManager.Instance.isStageClear);
         WaitFor(h, () => Shown("stageClearObj"));
     }
 

@@ -10,6 +10,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Player;
 
 public class RunTests
 {
@@ -19,38 +20,6 @@ public class RunTests
         Harness h = new Harness().Start();
         h.Run("click Play", "wait 3", browse, "wait 2", "click btnPlay", "wait 1");
         return h;
-    }
-
-    static List<Ball> Balls()
-    {
-        return Object.FindObjectsOfType(typeof(Ball)).Cast<Ball>().Where(b => !(b is EnemyBall)).ToList();
-    }
-
-    // A sideways drag on the play area by the given world distance.
-    static string Drag(string name, float worldX)
-    {
-        float scale = Screen.height / (2f * Camera.main.orthographicSize);
-        return string.Format(CultureInfo.InvariantCulture, "drag {0} {1} 0", name, worldX * scale);
-    }
-
-    // The player keeps the hero bar under the lowest ball or coin, where it will come down, until done (or for at most
-    // the given time).
-    static void Play(Harness h, float seconds, Func<bool> done)
-    {
-        Transform bar = GameManager.Instance.characterBarGroup.transform;
-        for (float t = 0f; t < seconds && !done(); t += 0.2f)
-        {
-            Component low = Balls().Cast<Component>().Concat(Object.FindObjectsOfType(typeof(ShootObject)).Cast<Component>())
-                .OrderBy(c => c.transform.position.y).FirstOrDefault();
-            float x = low == null ? bar.position.x : low.transform.position.x;
-            Rigidbody2D body = low == null ? null : low.GetComponent<Rigidbody2D>();
-            if (body != null && body.velocity.y < 0f)
-            {
-                x += body.velocity.x * (low.transform.position.y - bar.position.y - 0.9f) / -body.velocity.y;
-                x = Mathf.PingPong(x + 2.65f, 5.3f) - 2.65f;
-            }
-            h.Run(Drag("touchManager", x - bar.position.x));
-        }
     }
 
     [Fact]

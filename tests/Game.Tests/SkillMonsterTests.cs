@@ -27,25 +27,6 @@ public class SkillMonsterTests
         return (float)typeof(EnemyHealth).GetField("hpNow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(e.enemyHealth);
     }
 
-    // The player keeps the hero bar under the lowest hero ball until done (or for at most the given time).
-    static void Play(Harness h, float seconds, Func<bool> done)
-    {
-        Transform bar = GameManager.Instance.characterBarGroup.transform;
-        float scale = Screen.height / (2f * Camera.main.orthographicSize);
-        for (float t = 0f; t < seconds && !done(); t += 0.2f)
-        {
-            Ball low = Object.FindObjectsOfType(typeof(Ball)).Cast<Ball>().Where(b => !(b is EnemyBall))
-                .OrderBy(b => b.transform.position.y).FirstOrDefault();
-            float x = low == null ? bar.position.x : low.transform.position.x;
-            if (low != null && low.rigidbody2D.velocity.y < 0f)
-            {
-                x += low.rigidbody2D.velocity.x * (low.transform.position.y - bar.position.y - 0.9f) / -low.rigidbody2D.velocity.y;
-                x = Mathf.PingPong(x + 2.65f, 5.3f) - 2.65f;
-            }
-            h.Run(string.Format(CultureInfo.InvariantCulture, "drag touchManager {0} 0", (x - bar.position.x) * scale));
-        }
-    }
-
     [Fact]
     public void G4_HeroSkills_ChargeSwipeTapCutSceneEffect_EveryHero()
     {
@@ -56,7 +37,7 @@ public class SkillMonsterTests
             Enemy monster = EnemyManager.Instance.bossEnemy;
             monster.enemyHealth.SetMaxHp(1000f); // a monster that lasts while the skill charges
             h.Run("drag ballShootTouch 0 -300");
-            Play(h, 90f, () => mage.SkillCoolRatio() >= 1f);
+            Player.Play(h, 90f, () => mage.SkillCoolRatio() >= 1f, false);
             h.Run("wait 0.1");
             Assert.True(Shown("swipeToSkillText"));
 
