@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         public static int targetFrameRate { get; set; } = -1;
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
@@ -43,8 +42,6 @@ namespace UnityEngine
                 return h.ToString("x8") + "00000000000000000000000000000000".Substring(8);
             }
         }
-        public static string deviceModel { get { return "headless"; } }
-        public static string operatingSystem { get { return "Android (headless stand-in)"; } }
     }
 
     public static class Screen

@@ -8,7 +8,6 @@ namespace UnityEngine
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
         public static void Log(object message) { Console.WriteLine(Text(message)); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + Text(message)); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + Text(message)); PlayerLoop.Errors.Add(Text(message)); }
@@ -18,7 +17,5 @@ namespace UnityEngine
             Console.WriteLine("Exception: " + exception);
             PlayerLoop.Errors.Add(exception.ToString());
         }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 }

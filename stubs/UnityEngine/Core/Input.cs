@@ -21,9 +21,5 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetKey(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
-        public static int touchCount { get { return 0; } }
     }
 }

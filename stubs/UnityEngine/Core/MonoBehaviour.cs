@@ -75,12 +75,9 @@ namespace UnityEngine
         public void StopAllCoroutines() { foreach (Coroutine c in m_Coroutines.ToArray()) c.Stop(); }
 
         public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoop.AddInvoke(this, methodName, time, repeatRate); }
         public bool IsInvoking(string methodName) { return PlayerLoop.IsInvoking(this, methodName); }
         public bool IsInvoking() { return PlayerLoop.IsInvoking(this, null); }
         public void CancelInvoke(string methodName) { PlayerLoop.CancelInvoke(this, methodName); }
         public void CancelInvoke() { PlayerLoop.CancelInvoke(this, null); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
         public static float time { get { return s_InFixed ? s_FixedTime : s_Time; } }
         public static float unscaledTime { get { return s_UnscaledTime; } }
         public static float realtimeSinceStartup { get { return s_UnscaledTime; } }
-        public static float timeSinceLevelLoad { get { return s_Time; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedTime { get { return s_FixedTime; } }
         public static int frameCount { get { return s_FrameCount; } }

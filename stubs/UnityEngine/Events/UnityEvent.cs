@@ -7,7 +7,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -22,7 +21,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) { m_Listeners.Add(call); }
         public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
         public void RemoveAllListeners() { m_Listeners.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
         public void Invoke()
         {
             foreach (UnityAction a in m_Listeners.ToArray())
@@ -31,17 +29,6 @@ namespace UnityEngine.Events
                 catch (Exception e) { Debug.LogException(e); }
             }
         }
-        internal override UnityEventBase CloneForInstantiate() { return (UnityEventBase)Activator.CreateInstance(GetType()); }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        [NonSerialized] readonly List<UnityAction<T0>> m_Listeners = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_Listeners.Remove(call); }
-        public void RemoveAllListeners() { m_Listeners.Clear(); }
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in m_Listeners.ToArray()) a(arg0); }
         internal override UnityEventBase CloneForInstantiate() { return (UnityEventBase)Activator.CreateInstance(GetType()); }
     }
 }

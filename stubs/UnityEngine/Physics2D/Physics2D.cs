@@ -6,7 +6,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum ForceMode2D { Force = 0, Impulse = 1 }
-    public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
 
     public class Rigidbody2D : Component
     {
@@ -20,7 +19,6 @@ namespace UnityEngine
         [NonSerialized] internal Vector2 m_Force;
         public Rigidbody2D() { Physics2D.s_Bodies.Add(this); }
 
-        public RigidbodyType2D bodyType { get { return isKinematic ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } set { isKinematic = value != RigidbodyType2D.Dynamic; } }
         public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
         public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
         public void AddForce(Vector2 force, ForceMode2D mode)
@@ -29,7 +27,6 @@ namespace UnityEngine
             if (mode == ForceMode2D.Impulse) velocity += force / Mathf.Max(mass, 1e-4f);
             else m_Force += force;
         }
-        public void MovePosition(Vector2 p) { position = p; }
     }
 
     public class Collider2D : Behaviour

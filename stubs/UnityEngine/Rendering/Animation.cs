@@ -13,7 +13,6 @@ namespace UnityEngine
         public float normalizedTime { get { return m_Time; } }
         public float length { get { return 1f; } }
         public bool IsName(string name) { return m_Name == name; }
-        public int shortNameHash { get { return Animator.StringToHash(m_Name); } }
     }
 
     public class Animator : Behaviour
@@ -40,13 +39,10 @@ namespace UnityEngine
         }
         public void CrossFade(string stateName, float transitionDuration) { Play(stateName, -1, 0f); }
         public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName, layer, 0f); }
-        public void SetTrigger(string name) { }
-        public void SetBool(string name, bool value) { }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo { m_Name = m_State ?? defaultState, m_Time = m_Time };
         }
-        public static int StringToHash(string name) { return name == null ? 0 : name.GetHashCode(); }
     }
 
     public class ParticleSystem : Component

@@ -34,6 +34,4 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip c) { lastOneShot = c; }
         public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
     }
-
-    public class AudioListener : Behaviour { }
 }

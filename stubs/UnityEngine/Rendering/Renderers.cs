@@ -13,15 +13,12 @@ namespace UnityEngine
         public int sortingLayerID;
         [NonSerialized] Material m_Material;
         public Material material { get { if (m_Material == null) m_Material = new Material(); return m_Material; } set { m_Material = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
     public class LineRenderer : Renderer
@@ -32,7 +29,6 @@ namespace UnityEngine
         public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
         public Vector3 GetPosition(int index) { return m_Positions[index]; }
         public Color startColor = Color.white, endColor = Color.white;
-        public float startWidth = 1f, endWidth = 1f;
     }
 
     public class TrailRenderer : Renderer
@@ -58,7 +54,6 @@ namespace UnityEngine
     {
         public Texture2D texture;
         public Rect rect;
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
     }
 
     public class Texture : Object
@@ -72,7 +67,6 @@ namespace UnityEngine
     {
         [NonSerialized] byte[] m_Bytes;
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
 
         public bool LoadImage(byte[] data)
         {
@@ -85,8 +79,6 @@ namespace UnityEngine
         public byte[] EncodeToPNG() { return m_Bytes == null ? null : (byte[])m_Bytes.Clone(); }
         public void Apply() { }
     }
-
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
     public static class SortingLayer
     {

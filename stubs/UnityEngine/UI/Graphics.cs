@@ -14,26 +14,24 @@ namespace UnityEngine.UI
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
         public virtual void SetNativeSize() { }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { Color c = m_Color; c.a = alpha; m_Color = c; }
     }
 
-    public class MaskableGraphic : Graphic { public bool maskable = true; }
+
+
+    public class MaskableGraphic : Graphic { }
 
     public class Image : MaskableGraphic
     {
         public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
         public Sprite sprite;
         public Type type;
-        public bool preserveAspect;
         [SerializeField] float m_FillAmount = 1f;
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-        public Sprite overrideSprite { get { return sprite; } set { sprite = value; } }
     }
 
     public class RawImage : MaskableGraphic
     {
         public Texture texture;
-        public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
         public override void SetNativeSize() { if (texture != null && rectTransform != null) rectTransform.sizeDelta = new Vector2(texture.width, texture.height); }
     }
 
@@ -59,11 +57,6 @@ namespace UnityEngine.UI
         public void OnPointerClick(PointerEventData eventData) { if (IsActive() && interactable) m_OnClick.Invoke(); }
     }
 
-    public class Toggle : Selectable { public bool isOn; }
-
-    public class Mask : UIBehaviour { }
-    public class CanvasScaler : UIBehaviour { }
-    public class GraphicRaycaster : UIBehaviour { }
 
     public abstract class LayoutGroup : UIBehaviour { public RectOffset padding = new RectOffset(); }
 
