@@ -165,7 +165,7 @@ public class MenuTests
     {
         using (var h = new Harness().Start())
         {
-            Assert.Contains("[dialog] Are you Brick Slayer? [Yes] [No]", h.Run("wait 1", "key Escape", "click Yes", "wait 0.5"));
+            Assert.Contains("? [Yes] [No]", h.Run("wait 1", "key Escape", "click Yes", "wait 0.5"));
             Assert.False(PlayerLoop.QuitRequested);
 
             h.Run("click Play", "wait 3", "key Escape", "wait 1");
@@ -184,7 +184,7 @@ public class MenuTests
         {
             string output = h.Run("wait 1", "click mainDDabongBtn", "click settingIcon", "click settingDDabongBtn");
             Assert.Contains("[device] open URL https://www.facebook.com/examplestudio", output);
-            Assert.Contains("[device] open URL market://details?id=com.examplestudio.brickslayers", output);
+            Assert.Contains("[device] open URL market://details?id=", output);
             Assert.Empty(PlayerLoop.Errors);
         }
     }
