@@ -11,15 +11,6 @@ public static class GameSceneHeroes
     static Transform root;
     static GameObject infoSrc, fighterFx, reaperFx, necroFx, meteor, blizzard, druidAttack;
 
-    // A prefab part: parented before its components are added, so nothing under the inactive prefab root wakes.
-    public static GameObject Part(string name, Transform parent, params Type[] components)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        foreach (Type t in components) go.AddComponent(t);
-        return go;
-    }
-
     // A trigger collider on a kinematic body: it touches blocks and monsters while code moves it.
     public static GameObject Trigger(GameObject go)
     {
@@ -30,7 +21,7 @@ public static class GameSceneHeroes
 
     public static void Pool(Transform pools, string name, GameObject template)
     {
-        EZObjectPool pool = Part(name, pools, typeof(EZObjectPool)).GetComponent<EZObjectPool>();
+        EZObjectPool pool = Obj(name, pools, typeof(EZObjectPool)).GetComponent<EZObjectPool>();
         pool.PoolName = name;
         pool.Template = template;
         pool.AutoResize = true;
@@ -39,21 +30,21 @@ public static class GameSceneHeroes
     public static void Build(Transform prefabRoot, CharacterSpawnManager spawn, Transform pools)
     {
         root = prefabRoot;
-        infoSrc = Part("CharacterInfoCanvas", root, typeof(RectTransform), typeof(CharacterInfo));
+        infoSrc = Obj("CharacterInfoCanvas", root, typeof(RectTransform), typeof(CharacterInfo));
         CharacterInfo info = infoSrc.GetComponent<CharacterInfo>();
-        info.skillGauge = Part("SkillGauge", infoSrc.transform, typeof(RectTransform), typeof(Image), typeof(BlinkColorImage)).GetComponent<Image>();
-        info.healthGauge = Part("HealthGauge", infoSrc.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+        info.skillGauge = Obj("SkillGauge", infoSrc.transform, typeof(RectTransform), typeof(Image), typeof(BlinkColorImage)).GetComponent<Image>();
+        info.healthGauge = Obj("HealthGauge", infoSrc.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
         Set(info, "bci", info.skillGauge.GetComponent<BlinkColorImage>());
 
-        fighterFx = Part("FighterSkill", root);
-        reaperFx = Part("GrimReaperSkill", root, typeof(Animator));
-        necroFx = Part("NecroFoot", root, typeof(Animator));
-        Trigger(Part("Foot", necroFx.transform, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(NecroFootCollision)));
-        meteor = Trigger(Part("Meteor", root, typeof(MeteorBall), typeof(CircleCollider2D)));
-        blizzard = Part("Blizzard", root);
-        druidAttack = Trigger(Part("DruidAttack", root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(DruidFrontSkillAttack)));
+        fighterFx = Obj("FighterSkill", root);
+        reaperFx = Obj("GrimReaperSkill", root, typeof(Animator));
+        necroFx = Obj("NecroFoot", root, typeof(Animator));
+        Trigger(Obj("Foot", necroFx.transform, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(NecroFootCollision)));
+        meteor = Trigger(Obj("Meteor", root, typeof(MeteorBall), typeof(CircleCollider2D)));
+        blizzard = Obj("Blizzard", root, typeof(Blizzard));
+        druidAttack = Trigger(Obj("DruidAttack", root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(DruidFrontSkillAttack)));
         foreach (Type t in new[] { typeof(SwardBall), typeof(MultiShotBall), typeof(KnifeBall) })
-            Pool(pools, t.Name, Trigger(Part(t.Name, root, typeof(Rigidbody2D), typeof(CircleCollider2D), t)));
+            Pool(pools, t.Name, Trigger(Obj(t.Name, root, typeof(Rigidbody2D), typeof(CircleCollider2D), t)));
 
         spawn.mageSrc = Hero(CHARACTERTYPE.MAGE, SKILLTYPE.MAGIC, typeof(SkillFireBall));
         spawn.warriorSrc = Hero(CHARACTERTYPE.WARRIOR, SKILLTYPE.PHYSICS, typeof(SkillSward));
@@ -69,21 +60,21 @@ public static class GameSceneHeroes
         // The mage warrior's thrust hits what its box meets at the monster; his magic, a column above him, every 0.4 s.
         GameObject go = spawn.mageWarriorSrc = Hero(CHARACTERTYPE.MAGEWARRIOR, SKILLTYPE.ALL, typeof(SkillMageWarriorThrust), typeof(SkillMageWarriorMagic));
         Two(go, go.GetComponent<SkillMageWarriorMagic>());
-        HitBox(Part("PhysicsCollision", go.transform, typeof(BoxCollider2D), typeof(MageWarriorPhysicsCollision)), 1f, new Vector2(1.2f, 1.6f));
-        HitBox(Part("MagicCollision", go.transform, typeof(BoxCollider2D), typeof(AudioSource), typeof(MageWarriorMagicCollision)), 5f, new Vector2(2f, 10f));
+        HitBox(Obj("PhysicsCollision", go.transform, typeof(BoxCollider2D), typeof(MageWarriorPhysicsCollision)), 1f, new Vector2(1.2f, 1.6f));
+        HitBox(Obj("MagicCollision", go.transform, typeof(BoxCollider2D), typeof(AudioSource), typeof(MageWarriorMagicCollision)), 5f, new Vector2(2f, 10f));
 
         go = spawn.berserkerSrc = Hero(CHARACTERTYPE.BERSERKER, SKILLTYPE.PHYSICS, typeof(SkillBerserker), typeof(SkillBerserkerBlood));
         Two(go, go.GetComponent<SkillBerserkerBlood>());
         go = spawn.necroSrc = Hero(CHARACTERTYPE.NECRO, SKILLTYPE.MAGIC, typeof(SkillNecroWall), typeof(SkillNecroFoot));
         Two(go, go.GetComponent<SkillNecroFoot>());
-        GameObject wall = Part("BoneWall", root, typeof(BoxCollider2D));
+        GameObject wall = Obj("BoneWall", root, typeof(BoxCollider2D));
         wall.GetComponent<BoxCollider2D>().size = new Vector2(5.6f, 0.3f);
         go.GetComponent<SkillNecroWall>().wallSrc = wall;
 
         go = spawn.babarianSrc = Hero(CHARACTERTYPE.BABARIAN, SKILLTYPE.PHYSICS, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SkillBabarian));
         Trigger(go).GetComponent<Collider2D>().enabled = false;
         SkillBabarian bab = go.GetComponent<SkillBabarian>();
-        bab.whirlwindObj = Part("Whirlwind", go.transform);
+        bab.whirlwindObj = Obj("Whirlwind", go.transform);
         bab.whirlwindObj.SetActive(false);
         bab.whirlwindTrans = bab.whirlwindObj.transform;
         bab.myModelObj = go.transform.Find("Model").gameObject;
@@ -96,14 +87,14 @@ public static class GameSceneHeroes
 
     static GameObject Hero(CHARACTERTYPE type, SKILLTYPE status, params Type[] skills)
     {
-        GameObject go = Part(type.ToString(), root, typeof(Character), typeof(CharacterHealth));
+        GameObject go = Obj(type.ToString(), root, typeof(Character), typeof(CharacterHealth));
         Character c = go.GetComponent<Character>();
         c.myType = type;
         c.statusType = status;
         c.characterInfoCanvasSrc = infoSrc;
-        Part("Sprite", Part("Model", go.transform).transform, typeof(SpriteRenderer), typeof(RotateLocalZ));
-        c.stunBingBingObj = Part("StunBingBing", go.transform);
-        Part("SkillPS", go.transform, typeof(ParticleSystem));
+        Obj("Sprite", Obj("Model", go.transform).transform, typeof(SpriteRenderer), typeof(RotateLocalZ));
+        c.stunBingBingObj = Obj("StunBingBing", go.transform);
+        Obj("SkillPS", go.transform, typeof(ParticleSystem));
         foreach (Type t in skills) go.AddComponent(t);
 
         SkillFighter f = go.GetComponent<SkillFighter>();

@@ -28,9 +28,9 @@ public static class GameSceneMonsters
         skeletonMini = Monster("SkeletonMini", 3, typeof(EnemySkeleton_mini), typeof(EnemyMoving), typeof(EnemySpawn));
         slimeMini.GetComponent<EnemySpawn>().spawnType = skeletonMini.GetComponent<EnemySpawn>().spawnType = SPAWNTYPE.SizeUp;
         alterEgo = Monster("MimicAlterEgo", 3, typeof(MimicAlterEgoObject));
-        golemDefence = Part("GolemDefence", root, typeof(GolemDefenceSkill));
-        skeletonShield = Part("SkeletonShield", root, typeof(CircleCollider2D), typeof(SkeletonShieldSkill));
-        junkSpawner = Part("JunkSpawner", root, typeof(MimicJunkSpawner));
+        golemDefence = Obj("GolemDefence", root, typeof(GolemDefenceSkill));
+        skeletonShield = Obj("SkeletonShield", root, typeof(CircleCollider2D), typeof(SkeletonShieldSkill));
+        junkSpawner = Obj("JunkSpawner", root, typeof(MimicJunkSpawner));
         junkSpawner.GetComponent<MimicJunkSpawner>().junkSrc = new[] { Shot("Junk", typeof(ShootObject)) };
 
         foreach (var k in kinds)
@@ -44,17 +44,17 @@ public static class GameSceneMonsters
 
         Transform p = pools.transform;
         GameObject mucus = Shot("SlimeMucus", typeof(SlimeMucusBall), 10f);
-        for (int i = 1; i <= 4; i++) Part("Mucus" + i, mucus.transform); // SetMucus(slimeNumber) shows child slimeNumber
+        for (int i = 1; i <= 4; i++) Obj("Mucus" + i, mucus.transform); // SetMucus(slimeNumber) shows child slimeNumber
         Pool(p, "SlimeMucus", mucus);
         Pool(p, "GolemRock", Shot("GolemRock", typeof(GolemRockBall), 20f));
         Pool(p, "SkeletonSward", Shot("SkeletonSward", typeof(SkeletonSwardBall), 15f));
         Pool(p, "GoblinBomb", Shot("GoblinBomb", typeof(EnemyBall), 15f));
         Pool(p, enemies.Goblin_1.GetComponent<GoblinThorwRock>().rockName, Shot("GoblinRock", typeof(EnemyBall), 10f));
-        GameObject rocket = Part("GoblinRocket", root, typeof(GoblinRocketObj));
+        GameObject rocket = Obj("GoblinRocket", root, typeof(GoblinRocketObj));
         rocket.GetComponent<GoblinRocketObj>().rocketAttackSrc = Shot("GoblinRocketAttack", typeof(EnemyGoblinBombAttack));
         Pool(p, "GoblinRocket", rocket);
-        Pool(p, "GDO", Part("GDO", root, typeof(CircleCollider2D)));
-        Pool(p, "GoldGoblin", Part("GoldGoblin", root, typeof(BoxCollider2D), typeof(GoldGoblinObject)));
+        Pool(p, "GDO", Obj("GDO", root, typeof(CircleCollider2D)));
+        Pool(p, "GoldGoblin", Obj("GoldGoblin", root, typeof(BoxCollider2D), typeof(GoldGoblinObject)));
         Pool(p, "BrainHpMucus", HpMucus("BrainHpMucus"));
         Pool(p, "CandleHpMucus", HpMucus("CandleHpMucus"));
     }
@@ -63,13 +63,13 @@ public static class GameSceneMonsters
     // spawner sets it), the given scripts, and a "Model" with the Animator and the body renderer EnemySpawn shows.
     static GameObject Monster(string name, int hp, params Type[] scripts)
     {
-        GameObject go = Part(name, root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Enemy), typeof(EnemyHealth));
+        GameObject go = Obj(name, root, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Enemy), typeof(EnemyHealth));
         go.tag = "Enemy";
         go.GetComponent<Rigidbody2D>().isKinematic = true;
         go.GetComponent<Enemy>().collider2Ds = go.GetComponents<Collider2D>();
         if (hp > 0) Set(go.GetComponent<EnemyHealth>(), "hpMax", (float)hp);
         foreach (Type t in scripts) go.AddComponent(t);
-        Part("Body", Part("Model", go.transform, typeof(Animator)).transform, typeof(SkinnedMeshRenderer));
+        Obj("Body", Obj("Model", go.transform, typeof(Animator)).transform, typeof(SkinnedMeshRenderer));
         return go;
     }
 
@@ -77,7 +77,7 @@ public static class GameSceneMonsters
     // meets by its damage (of 100 hp).
     static GameObject Shot(string name, Type script, float damage = 0f)
     {
-        GameObject go = Trigger(Part(name, root, typeof(Rigidbody2D), typeof(CircleCollider2D), script));
+        GameObject go = Trigger(Obj(name, root, typeof(Rigidbody2D), typeof(CircleCollider2D), script));
         go.tag = "EnemyAttack";
         if (damage > 0f) go.GetComponent<Ball>().startDamage = damage;
         go.GetComponent<Rigidbody2D>().gravityScale = 0f;
@@ -86,10 +86,10 @@ public static class GameSceneMonsters
 
     static GameObject HpMucus(string name)
     {
-        GameObject go = Part(name, root, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(SlimeHpMucus));
+        GameObject go = Obj(name, root, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(SlimeHpMucus));
         go.GetComponent<Collider2D>().isTrigger = true;
         go.GetComponent<Rigidbody2D>().mass = 8f; // the spawn jump's impulse of 40 then lifts it about 5 units a second
-        go.GetComponent<SlimeHpMucus>().modelTrans = Part("Model", go.transform, typeof(SpriteRenderer)).transform;
+        go.GetComponent<SlimeHpMucus>().modelTrans = Obj("Model", go.transform, typeof(SpriteRenderer)).transform;
         return go;
     }
 
@@ -116,7 +116,7 @@ public static class GameSceneMonsters
         MimicCharge mc = go.GetComponent<MimicCharge>();
         if (mc) mc.skillSrc = charge;
         MimicInvincible mi = go.GetComponent<MimicInvincible>();
-        if (mi) mi.shieldIcon = Part("ShieldIcon", go.transform).transform;
+        if (mi) mi.shieldIcon = Obj("ShieldIcon", go.transform).transform;
         MimicJunkOpen mj = go.GetComponent<MimicJunkOpen>();
         if (mj) mj.skillSrc = junkSpawner;
         MimicAlterEgo ma = go.GetComponent<MimicAlterEgo>();
@@ -132,10 +132,10 @@ public static class GameSceneMonsters
         SkeletonSpawnMini sk = go.GetComponent<SkeletonSpawnMini>();
         if (sk) sk.skeletonMiniSrc = skeletonMini;
         GoblinRocket gr = go.GetComponent<GoblinRocket>();
-        if (gr) gr.bagObjTrans = Part("Bag", model).transform;
+        if (gr) gr.bagObjTrans = Obj("Bag", model).transform;
         if (go.GetComponent<GoblinThorwRock>())
         {
-            Transform arm = Part("Arm", model).transform;
+            Transform arm = Obj("Arm", model).transform;
             Set(go.GetComponent<GoblinThorwRock>(), "armTrans", arm);
             if (go.GetComponent<GoblinThorwBomb>()) Set(go.GetComponent<GoblinThorwBomb>(), "armTrans", arm);
         }

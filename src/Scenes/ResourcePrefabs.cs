@@ -21,7 +21,7 @@ public static class ResourcePrefabs
         Object.DontDestroyOnLoad(root.gameObject);
 
         foreach (string name in Particles)
-            PlayerLoop.RegisterResource("Prefabs/Particles/" + name, Part(name, root, typeof(ParticleSystem)));
+            PlayerLoop.RegisterResource("Prefabs/Particles/" + name, Obj(name, root, typeof(ParticleSystem)));
 
         // The golem's shock wave runs down the field (ParticleCollision) and stuns the hero bar it meets.
         GameObject shock = root.Find("ShockWave2").gameObject;
@@ -30,13 +30,13 @@ public static class ResourcePrefabs
         wave.isTrigger = true;
         wave.size = new Vector2(5f, 1f);
 
-        PlayerLoop.RegisterResource("Prefabs/Shadow", Part("Shadow", root, typeof(SpriteRenderer), typeof(EnemyShadow)));
+        PlayerLoop.RegisterResource("Prefabs/Shadow", Obj("Shadow", root, typeof(SpriteRenderer), typeof(EnemyShadow)));
 
-        GameObject hpBar = Part("HpBarCanvas", root, typeof(RectTransform), typeof(EnemyHpBar));
+        GameObject hpBar = Obj("HpBarCanvas", root, typeof(RectTransform), typeof(EnemyHpBar));
         EnemyHpBar bar = hpBar.GetComponent<EnemyHpBar>();
-        Image top = Part("hpBarTop", hpBar.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
-        Set(bar, "hpBottom", Part("hpBottom", hpBar.transform, typeof(RectTransform)).transform);
-        Set(bar, "hpBarBottom", Part("hpBarBottom", hpBar.transform, typeof(RectTransform)).transform);
+        Image top = Obj("hpBarTop", hpBar.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+        Set(bar, "hpBottom", Obj("hpBottom", hpBar.transform, typeof(RectTransform)).transform);
+        Set(bar, "hpBarBottom", Obj("hpBarBottom", hpBar.transform, typeof(RectTransform)).transform);
         Set(bar, "hpBarTop", top.rectTransform);
         Set(bar, "hpBarImage", top);
         PlayerLoop.RegisterResource("Prefabs/HpBarCanvas", hpBar);
