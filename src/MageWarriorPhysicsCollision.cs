@@ -16,6 +16,7 @@ public class MageWarriorPhysicsCollision : MonoBehaviour
     }
 
     public void OnBoxCollider() {
+        enemySet.Clear();
         if(boxCollider2D != null) {
             boxCollider2D.enabled = true;
         }
