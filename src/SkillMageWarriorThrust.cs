@@ -60,28 +60,24 @@ public class SkillMageWarriorThrust : Skill
     {
         yield return new WaitForSeconds(0.4f);
 
-        if (prevParent != null)
-        {
-            transform.SetParent(prevParent, true);
-            prevParent = null;
-        }
-        if (prevLocalPos != Vector3.one)
-        {
-            transform.DOLocalMove(prevLocalPos, 0.3f).SetEase(Ease.OutQuart);
-            prevLocalPos = Vector3.one;
-        }
+        ReturnToBar();
     }
 
     public override void StopSkill()
     {
         physicsCollision.boxCollider2D.enabled = false;
 
+        ReturnToBar();
+    }
+
+    // Back into the bar, to the place the hero left.
+    private void ReturnToBar()
+    {
         if (prevParent != null)
         {
             transform.SetParent(prevParent, true);
             prevParent = null;
         }
-
         if (prevLocalPos != Vector3.one)
         {
             transform.DOLocalMove(prevLocalPos, 0.3f).SetEase(Ease.OutQuart);
