@@ -111,7 +111,11 @@ public class EndOfRunTests
                 Assert.Equal((int)gm.BALLCOUNT, ObscuredPrefs.GetInt("savedBallCount"));
                 Assert.Equal(BlockManager.Instance.blockNum, ObscuredPrefs.GetInt("savedBlockNumber"));
             }
-            Assert.Equal(5, (int)gm.SCORE);
+
+            // The launch after a march, with the bar kept under the ball: it is caught and the next stage is cleared in play.
+            PlayStage(h);
+            Assert.False(Shown("oneMorePopup"));
+            Assert.Equal(6, (int)gm.SCORE);
             Assert.Empty(PlayerLoop.Errors);
         }
     }

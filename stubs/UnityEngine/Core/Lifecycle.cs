@@ -59,6 +59,9 @@ namespace UnityEngine
         {
             foreach (Component c in go.m_Components.ToArray())
             {
+                // A body's simulation state goes with the deactivation: it is at rest when its object is active again.
+                Rigidbody2D rb = c as Rigidbody2D;
+                if (rb != null) { rb.velocity = Vector2.zero; rb.angularVelocity = 0f; }
                 Behaviour b = c as Behaviour;
                 if (b == null || b.m_Destroyed) continue;
                 MonoBehaviour mb = b as MonoBehaviour;
