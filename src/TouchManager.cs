@@ -4,7 +4,13 @@ using UnityEngine.EventSystems;
 
 public class TouchManager : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointerUpHandler
 {
-    public static TouchManager Instance;
+    private static TouchManager sInstance;
+
+    public static TouchManager Instance
+    {
+        get { return sInstance; }
+        private set { }
+    }
 
     public GameObject ballShootTouch;       // the launch panel, up while the player aims
     public float swipeSkillDistance = 200f; // screen pixels up that start skill mode
@@ -15,7 +21,7 @@ public class TouchManager : MonoBehaviour, IPointerDownHandler, IDragHandler, IP
 
     void Awake()
     {
-        Instance = this;
+        sInstance = this;
     }
 
     void Update()

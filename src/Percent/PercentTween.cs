@@ -1,7 +1,7 @@
 /*
- * Base of the module's tweens, run in unscaled time. play waits the delay, calls onTweenStart
- * once, then onTween every frame until getProgress reaches 1, then onTweenEnd. toEndFrame jumps
- * to the final state without playing.
+ * Base of the module's tweens, run in unscaled time. play calls onTweenStart once, then onTween
+ * every frame until getProgress reaches 1, then onTweenEnd. toEndFrame jumps to the final state
+ * without playing.
  */
 using System.Collections;
 using UnityEngine;
@@ -12,7 +12,6 @@ namespace Percent
     {
         public AnimationCurve animCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
         public float duration = 0.3f;
-        public float delay = 0f;
 
         internal void play()
         {
@@ -22,8 +21,6 @@ namespace Percent
 
         private IEnumerator playTween()
         {
-            if (delay > 0f)
-                yield return new WaitForSecondsRealtime(delay);
             float startTime = Time.unscaledTime;
             onTweenStart(startTime);
             while (getProgress(startTime) < 1f)

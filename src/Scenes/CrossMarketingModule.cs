@@ -3,13 +3,10 @@
 // images and the close button are buttons) and its AnimationManager (a fade-in and a fade-out ColorTween per image).
 // The ViewManager wakes only once its images are set, and the manager is added last, once its children are there.
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using Percent;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-
-[assembly: InternalsVisibleTo("Game.Tests")]
 
 public static class CrossMarketingModule
 {

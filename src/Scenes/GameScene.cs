@@ -180,7 +180,7 @@ public static class GameScene
         ui.scoreText = Text("scoreText", hud);
         foreach (string name in new[] { "ballCountText", "ballDamageText", "physicsDamageText", "magicDamageText", "magicTotal", "meleeTotal" })
             Set(ui, name, Text(name, hud));
-        Set(ui, "swipeToSkillText", Text("swipeToSkillText", hud).gameObject);
+        Set(ui, "swipeToSkillText", Text("swipeToSkillText", hud, "Swipe up to use the skill").gameObject);
         Button("Pause", hud, ui.Pause);
         Button("TutorialOpen", hud, ui.TutorialOpen);
 

@@ -85,6 +85,10 @@ public static class MainScene
         ScrollRect scroll = view.GetComponent<ScrollRect>();
         scroll.content = (RectTransform)content.transform;
         scroll.vertical = false;
+        // The view spans the screen; the content holds 17 cells of 300 with 90 between (a blank, 15 cards, a blank),
+        // so that at either end of the scroll the first or the last card is in the centre.
+        ((RectTransform)view.transform).sizeDelta = new Vector2(1080, 1920);
+        scroll.content.sizeDelta = new Vector2(6540, 1500);
         CardCenterChecker ccc = content.GetComponent<CardCenterChecker>();
         Set(ccc, "touchCheck", view.GetComponent<TouchCheck>());
         Set(ccc, "centerPos", UI("centerPos", cs.transform).transform);

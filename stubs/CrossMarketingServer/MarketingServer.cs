@@ -85,13 +85,6 @@ namespace CrossMarketingServer
                     Json(ctx, MarketingData(ReadForm(req)));
                 else if (req.HttpMethod == "POST" && path == "/post_cross_click")
                     Json(ctx, Click(ReadForm(req)));
-                else if (req.HttpMethod == "GET" && path == "/clicks")
-                {
-                    JsonArray list = new JsonArray();
-                    foreach ((int id, int toId) c in Clicks)
-                        list.Add(new JsonObject { ["id"] = c.id, ["to_id"] = c.toId });
-                    Json(ctx, list);
-                }
                 else if (req.HttpMethod == "GET" && path.StartsWith("/images/") && path.EndsWith(".png")
                          && images.Contains(path.Substring(8, path.Length - 12)))
                     Send(ctx, 200, "image/png", png);
@@ -142,21 +135,6 @@ namespace CrossMarketingServer
         {
             Dictionary<string, string> form = new Dictionary<string, string>();
             string body = new StreamReader(req.InputStream, Encoding.UTF8).ReadToEnd();
-            string type = req.ContentType ?? "";
-            int b = type.IndexOf("boundary=");
-            if (type.StartsWith("multipart/form-data") && b >= 0)
-            {
-                string boundary = "--" + type.Substring(b + 9).Split(';')[0].Trim('"', ' ');
-                foreach (string part in body.Split(boundary))
-                {
-                    int n = part.IndexOf("name=\""), end = part.IndexOf("\r\n\r\n");
-                    if (n < 0 || end < 0) continue;
-                    string name = part.Substring(n + 6, part.IndexOf('"', n + 6) - n - 6);
-                    string value = part.Substring(end + 4);
-                    form[name] = value.EndsWith("\r\n") ? value[..^2] : value;
-                }
-                return form;
-            }
             foreach (string pair in body.Split('&', StringSplitOptions.RemoveEmptyEntries))
             {
                 string[] kv = pair.Split('=', 2);

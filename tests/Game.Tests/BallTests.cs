@@ -1,4 +1,4 @@
-// Rule tests of the hero balls and the monster and skill shots (issue 8), through the real classes. The few objects a
+// Rule tests of the hero balls, the monster shots and the thief's blade, through the real classes. The few objects a
 // rule needs are built here with SceneKit; a contact is the message the engine would send, called directly.
 using System;
 using System.Collections.Generic;
@@ -6,6 +6,7 @@ using System.Reflection;
 using EZObjectPools;
 using UnityEngine;
 using Xunit;
+using static Player;
 using static SceneKit;
 
 public class BallTests
@@ -25,6 +26,7 @@ public class BallTests
         ui.SetActive(false);
         UIManager u = ui.AddComponent<UIManager>();
         foreach (string f in new[] { "blackScreen", "bloodScreen", "whiteScreen" }) Set(u, f, Image(f, ui.transform));
+        Set(u, "skillUIGroup", Obj("skillUIGroup", ui.transform));
         u.tutorialObj = Obj("tutorial", ui.transform);
         ui.SetActive(true);
         u.enabled = false;   // its Start wants the billing manager
@@ -60,7 +62,7 @@ public class BallTests
         pools.SetActive(false);
         Pool(pools, "Coin", typeof(ShootObject));
         Pool(pools, "ArcherNormalBall", typeof(ArcherNormalBall), typeof(CircleCollider2D));
-        Pool(pools, "火球", typeof(FireBall), typeof(CircleCollider2D));
+        Pool(pools, "KnifeBall", typeof(KnifeBall), typeof(CircleCollider2D)).GetComponent<CircleCollider2D>().isTrigger = true;
         pools.AddComponent<ObjectPoolManager>();
         pools.SetActive(true);
 
@@ -74,13 +76,14 @@ public class BallTests
         return cbg;
     }
 
-    static void Pool(GameObject pools, string name, params Type[] components)
+    static GameObject Pool(GameObject pools, string name, params Type[] components)
     {
         EZObjectPool p = Obj(name, pools.transform, typeof(EZObjectPool)).GetComponent<EZObjectPool>();
         p.Template = Obj(name, PrefabRoot("prefab"));
         foreach (Type c in components) p.Template.AddComponent(c);
         p.PoolName = name;
         p.AutoResize = true;
+        return p.Template;
     }
 
     static T MakeBall<T>(CHARACTERTYPE type = CHARACTERTYPE.CHARACTERTYPE_END) where T : Ball
@@ -105,8 +108,6 @@ public class BallTests
         go.SetActive(true);
         return e;
     }
-
-    static float Hp(Enemy e) { return (float)typeof(EnemyHealth).GetField("hpNow", Any).GetValue(e.enemyHealth); }
 
     static void Send(Component target, string message, object arg) { target.GetType().GetMethod(message, Any).Invoke(target, new[] { arg }); }
 
@@ -262,32 +263,23 @@ public class BallTests
         }
     }
 
+    // A rule a hero's skill adds beyond its first hit (G4 fires every skill): the thief's poison blade, flying by physics,
+    // keeps hurting the monster for its duration.
     [Fact]
-    public void SkillShot_FromPoolHitsMonsterThenEnds_OffScreenEnds_NeverEndsTheRun()
+    public void ThiefBlade_PoisonsTheMonsterForItsDuration()
     {
         using (new Harness())
         {
-            CharacterBarGroup cbg = World(CHARACTERTYPE.MAGE);
-            Enemy monster = Monster(100f, 2f);
-            GameObject go;
-            Assert.True(ObjectPoolManager.TryGetNextObject("火球", new Vector3(-2f, -1f, 0f), Quaternion.identity, out go));
-            FireBall fire = go.GetComponent<FireBall>();
-            fire.Fire(Vector3.up, true, false);   // as SkillFireBall fires it
-            Assert.True(fire.rigidbody2D.velocity.y > 0f);
-
-            monster.OnTriggerEnter2D(fire.GetComponent<Collider2D>());
-            Send(fire, "OnTriggerEnter2D", monster.GetComponent<Collider2D>());
-            Assert.True(fire.gameObject.activeSelf);
-            PlayerLoop.RunFor(0.05f);
-            Assert.False(fire.gameObject.activeSelf);
-            Assert.Equal(94f, Hp(monster), 3);
-
-            Assert.True(ObjectPoolManager.TryGetNextObject("火球", new Vector3(-2f, 6.5f, 0f), Quaternion.identity, out go));
-            go.GetComponent<FireBall>().Fire(Vector3.up, true, false);
-            PlayerLoop.RunFor(0.05f);
-            Assert.False(go.activeSelf);
-
-            Assert.NotNull(cbg.characterList[0].transform.parent);
+            World();
+            Enemy monster = Monster(100f, 0f);
+            monster.GetComponent<BoxCollider2D>().enabled = true;
+            Skill blade = Obj("THIEF", null, typeof(SkillKnife)).GetComponent<Skill>();
+            blade.transform.position = new Vector3(0f, -3f, 0f);
+            blade.Fire();
+            for (int i = 0; i < 60 && Hp(monster) == 100f; i++) PlayerLoop.RunFor(0.05f);
+            Assert.Equal(97f, Hp(monster), 3);
+            PlayerLoop.RunFor(5f);
+            Assert.Equal(79f, Hp(monster), 3);   // the hit, then six more every 0.5 s for 3 s, 3% each, then no more
             Assert.Empty(PlayerLoop.Errors);
         }
     }

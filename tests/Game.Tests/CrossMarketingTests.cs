@@ -10,21 +10,15 @@ using Xunit;
 public class CrossMarketingTests : IDisposable
 {
     readonly MarketingServer m_Server = new MarketingServer();
-    readonly string m_Host = PercentHttp.HOST;
 
     public CrossMarketingTests()
     {
         m_Server.Start(0);
-        PercentHttp.HOST = m_Server.Host;
         // Static state outlives the engine reset.
         typeof(CrossMarketingManager).GetField("didShowed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
     }
 
-    public void Dispose()
-    {
-        m_Server.Stop();
-        PercentHttp.HOST = m_Host;
-    }
+    public void Dispose() { m_Server.Stop(); }
 
     static ViewManager View { get { return UnityEngine.Object.FindObjectOfType<ViewManager>(); } }
 
@@ -41,20 +35,21 @@ public class CrossMarketingTests : IDisposable
     [Fact]
     public void M7_CrossPromotion_ShownClickedReportedClosed()
     {
-        using (var h = new Harness())
+        using (var h = new Harness(m_Server.Host))
         {
             PlayerPrefs.SetInt("ShowAfterRetension", 1);
             h.Start();
+            Assert.Contains("main [on] (transparent)", h.Run("show CrossMarketingCanvas"));
             h.Run("wait 1");
             Assert.True(CrossMarketingManager.Instance.isShowing);
             Assert.Equal(Color.white, View.main.color);
+            Assert.Contains("main [on] (button)", h.Run("show CrossMarketingCanvas"));
 
             Assert.Contains("[device] open URL market://details?id=com.example.game1", h.Run("click main"));
             Assert.Contains("[device] open URL market://details?id=com.example.game5", h.Run("click sub3", "wait 0.2"));
             Assert.Equal(new[] { (0, 1), (0, 5) }, m_Server.Clicks);
 
-            h.Run("click close", "wait 1");
-            Assert.Equal(0f, View.main.color.a);
+            Assert.Contains("main [on] (transparent)", h.Run("click close", "wait 1", "show CrossMarketingCanvas"));
             Assert.False(View.background.raycastTarget);
             h.Run("wait 1.5");
             Assert.Null(UnityEngine.Object.FindObjectOfType<CrossMarketingManager>());
@@ -65,7 +60,7 @@ public class CrossMarketingTests : IDisposable
     [Fact]
     public void EarlierStartsCountDown_ImagesCachedAndReused()
     {
-        using (var h = new Harness())
+        using (var h = new Harness(m_Server.Host))
         {
             for (int start = 1; start <= 5; start++)
             {
@@ -88,7 +83,6 @@ public class CrossMarketingTests : IDisposable
     [Fact]
     public void NoServer_LogsFailureAndRemovesModule()
     {
-        m_Server.Stop();
         using (var h = new Harness())
         {
             Launch(h);

@@ -7,7 +7,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using CodeStage.AntiCheat.ObscuredTypes;
-using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -16,15 +15,6 @@ using static Player;
 
 public class EndOfRunTests
 {
-    static bool Shown(string name) { return Harness.Find(name) != null; }
-
-    // The menu's Play, then Select on the first hero card starts a new run; the tutorial is put away.
-    static Harness NewRun(Harness h)
-    {
-        h.Run("click Play", "wait 3", "click btnPlay", "wait 1", "click tutorialObj");
-        return h;
-    }
-
     static void WaitFor(Harness h, Func<bool> done)
     {
         for (int i = 0; i < 200 && !done(); i++) h.Run("wait 0.1");
@@ -73,7 +63,7 @@ public class EndOfRunTests
     [Fact]
     public void G6_StageClear_CardsTheirEffectsTheMarchAndTheSave()
     {
-        using (Harness h = NewRun(new Harness().Start()))
+        using (Harness h = NewRun())
         {
             GameManager gm = GameManager.Instance;
             PlayStage(h);
@@ -123,7 +113,7 @@ public class EndOfRunTests
     [Fact]
     public void G7_HeroCard_JoinsUpToThreeThenReplacesOrKeeps()
     {
-        using (Harness h = NewRun(new Harness().Start()))
+        using (Harness h = NewRun())
         {
             List<Character> party = GameManager.Instance.characterBarGroup.characterList;
             Func<CHARACTERTYPE> drawn = () => Harness.Find("drawCard").GetComponent<DrawCard>().myCharType;
@@ -170,7 +160,7 @@ public class EndOfRunTests
     [Fact]
     public void G8_GameOver_OneMoreYesContinuesNoEndsRunScoreKeptAndReported()
     {
-        using (Harness h = NewRun(new Harness().Start()))
+        using (Harness h = NewRun())
         {
             // Stage 1 played (its coins taken), five more cleared: the run is saved at stage 6.
             PlayStage(h);
@@ -195,8 +185,9 @@ public class EndOfRunTests
             Assert.False(Shown("oneMorePopup"));
             Assert.True(Shown("scoreSceneObj") && !Shown("mainUIObj"));
             Assert.Equal(6, (int)PlayerInfo.Instance.HighScore);
-            Assert.Equal(6, PlayGamesPlatform.Instance.ReportedScores[SocialPlatformManager.HIGH_SCORE_LEADER_BOARD]);
-            Assert.Equal(100.0, PlayGamesPlatform.Instance.ReportedAchievements["YOUR_ACHIEVEMENT_ID_STAGE_5"]);
+            string boards = h.Run("click LeaderBoardShow", "click AchievementShow");
+            Assert.Contains("[social] leaderboard " + SocialPlatformManager.HIGH_SCORE_LEADER_BOARD + ": 6", boards);
+            Assert.Contains("[social] achievement YOUR_ACHIEVEMENT_ID_STAGE_5: 100", boards);
             Assert.False(PlayerInfo.Instance.haveSavedFile);
 
             // A new run lost, and No on the popup ends it; the high score stays. One interstitial in five game overs.
@@ -226,7 +217,7 @@ public class EndOfRunTests
     [Fact]
     public void G10_ScoreScreen_BoardsShareCoinAdSoundMusicHome()
     {
-        using (Harness h = NewRun(new Harness().Start()))
+        using (Harness h = NewRun())
         {
             TakeCard(h, CARDTYPE.BALLCOUNT);
             Lose(h);

@@ -2,6 +2,8 @@
 // then runs the game's own start and the player's commands, capturing what the game prints.
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -11,9 +13,13 @@ public sealed class Harness : IDisposable
     readonly StringWriter m_Out = new StringWriter();
     readonly TextWriter m_Console = Console.Out;
 
-    public Harness(string dataDir = null)
+    // The cross-marketing module asks the given server, or a local port that nothing listens on.
+    static readonly string s_NoServer = "http://127.0.0.1:" + FreePort();
+
+    public Harness(string crossMarketingHost = null)
     {
-        DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Percent.PercentHttp.HOST = crossMarketingHost ?? s_NoServer;
+        DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataDir);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataDir);
         Console.SetOut(m_Out);
@@ -43,6 +49,15 @@ public sealed class Harness : IDisposable
         int from = m_Out.GetStringBuilder().Length;
         foreach (string c in commands) CommandReader.Execute(c);
         return m_Out.ToString().Substring(from);
+    }
+
+    static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
     }
 
     public string Output { get { return m_Out.ToString(); } }

@@ -5,11 +5,13 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Player;
 
 public class MenuTests
 {
-    static bool Shown(string name) { return Harness.Find(name) != null; }
     static string TextOf(string name) { return Harness.Find(name).GetComponent<Text>().text; }
+    // How far the focused card (the one whose name shows) is from the centre of the hero-card screen.
+    static float OffCentre() { return Harness.Find("textImage").transform.parent.position.x - Harness.Find("centerPos").transform.position.x; }
 
     [Fact]
     public void M1_Launch_MenuMusicSavedRunAndRatePopup()
@@ -80,9 +82,11 @@ public class MenuTests
             Assert.Equal("魔法师", TextOf("textImage"));
             Assert.True(Shown("btnPlay") && !Shown("btnBuy"));
 
-            // Three cards on: the barbarian, not owned, 500 coins (more than the 111 a new player has) or $0.99.
-            h.Run("drag touchCheck -1170 0", "wait 2");
+            // A quick drag flies three cards on and settles there: the barbarian, centred, not owned, 500 coins (more than
+            // the 111 a new player has) or $0.99.
+            h.Run("drag touchCheck -640 0", "wait 3");
             Assert.Equal("野蛮人", TextOf("textImage"));
+            Assert.InRange(OffCentre(), -3f, 3f);
             Assert.True(!Shown("btnPlay") && Shown("btnBuy") && Shown("btnInApp"));
             Assert.Equal("500 G", TextOf("priceText"));
             Assert.False(Harness.Find("btnBuy").GetComponent<Button>().enabled);
@@ -98,6 +102,13 @@ public class MenuTests
             Assert.True(Shown("SkinCardObject") && !Shown("touchCheck"));
             h.Run("click SkinCardObject", "wait 3");
             Assert.True(Shown("touchCheck") && !Shown("SkinCardObject"));
+
+            // A fling far past the last card springs back to it, the joker, centred; a drag back leaves it.
+            h.Run("drag touchCheck -10000 0", "wait 3");
+            Assert.Equal("小丑", TextOf("textImage"));
+            Assert.InRange(OffCentre(), -3f, 3f);
+            h.Run("drag touchCheck 390 0", "wait 3");
+            Assert.NotEqual("小丑", TextOf("textImage"));
 
             h.Run("click Back", "wait 1");
             Assert.True(Shown("Play") && !Shown("characterSelectObject"));
@@ -124,7 +135,7 @@ public class MenuTests
             int[] prices = cards.Skip(3).Select(c => (int)c.myPrice).ToArray();
             Assert.Equal(prices.OrderBy(p => p), prices);
 
-            h.Run("drag touchCheck -1170 0", "wait 2", "click btnBuy", "wait 1.5");
+            h.Run("drag touchCheck -640 0", "wait 2", "click btnBuy", "wait 1.5");
             Assert.Equal(500, (int)PlayerInfo.Instance.Coin);
             Assert.True(Shown("btnPlay") && !Shown("btnBuy"));
 
@@ -132,7 +143,7 @@ public class MenuTests
             Assert.True(PlayerInfo.Instance.CheckUnLockCharacter(CHARACTERTYPE.BABARIAN));
             Assert.Equal(500, (int)PlayerInfo.Instance.Coin);
             // The fighter (5) stays locked while the thief (4) is not owned.
-            h.Run("click Play", "wait 3", "drag touchCheck -1950 0", "wait 2");
+            h.Run("click Play", "wait 3", "drag touchCheck -930 0", "wait 2");
             Assert.Equal("战士", TextOf("textImage"));
             Assert.True(Shown("btnRock") && !Shown("btnBuy"));
             h.Run("drag touchCheck 390 0", "wait 2");
@@ -146,7 +157,7 @@ public class MenuTests
     {
         using (var h = new Harness().Start())
         {
-            string output = h.Run("click Play", "wait 3", "drag touchCheck -1170 0", "wait 2", "click btnInApp", "wait 0.5",
+            string output = h.Run("click Play", "wait 3", "drag touchCheck -640 0", "wait 2", "click btnInApp", "wait 0.5",
                 "click BuyCoin3", "wait 0.5");
             Assert.Contains("[billing] purchase of char_barbar: payment declined", output);
             Assert.Contains("[billing] purchase of coin_3: payment declined", output);

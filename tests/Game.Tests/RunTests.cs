@@ -14,18 +14,10 @@ using static Player;
 
 public class RunTests
 {
-    // The menu's Play, a drag through the hero cards, then Select on the focused card starts a new run.
-    static Harness NewRun(string browse = "wait 0")
-    {
-        Harness h = new Harness().Start();
-        h.Run("click Play", "wait 3", browse, "wait 2", "click btnPlay", "wait 1");
-        return h;
-    }
-
     [Fact]
     public void G1_NewRun_HeroBricksMonsterTextsAndTutorial()
     {
-        using (Harness h = NewRun("drag touchCheck -390 0"))
+        using (Harness h = NewRun(browse: "drag touchCheck -390 0", keepTutorial: true))
         {
             CharacterBarGroup bar = GameManager.Instance.characterBarGroup;
             Assert.Equal(new[] { CHARACTERTYPE.WARRIOR }, bar.characterList.Select(c => c.myType));
@@ -61,7 +53,6 @@ public class RunTests
             GameManager gm = GameManager.Instance;
             gm.BallCountUp(); // as two ball cards would
             gm.BallCountUp();
-            h.Run("click tutorialObj");
 
             // A pull down on the play area aims up: the line runs 1.5 units from the ball, away from the pull.
             GameObject panel = Harness.Find("ballShootTouch");
@@ -92,7 +83,7 @@ public class RunTests
         {
             Transform bar = GameManager.Instance.characterBarGroup.transform;
             float edge = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0f, 0f)).x;
-            h.Run("click tutorialObj", Drag("touchManager", 10f), "wait 0.1");
+            h.Run(Drag("touchManager", 10f), "wait 0.1");
             Assert.Equal(edge, bar.position.x, 3);
             h.Run(Drag("touchManager", -10f), "wait 0.1");
             Assert.Equal(-edge, bar.position.x, 3);
@@ -119,7 +110,7 @@ public class RunTests
     {
         using (Harness h = NewRun())
         {
-            h.Run("click tutorialObj", "drag ballShootTouch 0 -300", "wait 0.2");
+            h.Run("drag ballShootTouch 0 -300", "wait 0.2");
             Ball ball = Balls()[0];
             Vector3 at = ball.transform.position;
             h.Run("click Pause", "wait 1");
@@ -150,7 +141,7 @@ public class RunTests
         using (Harness h = NewRun())
         {
             // The first stage played to its end, a card picked, and the march to the next stage, which saves the run.
-            h.Run("click tutorialObj", "drag ballShootTouch 0 -300");
+            h.Run("drag ballShootTouch 0 -300");
             Play(h, 60f, () => GameManager.Instance.isStageClear);
             h.Run("wait 3", "click card01", "wait 8");
             Assert.Equal(1, StageManager.Instance.STAGENUMBER);
@@ -195,7 +186,7 @@ public class RunTests
             // The launch with the bar aside (its ball falls away, kept in play so the run goes on), the monster and the
             // first map gone (as at a stage's end), and a map of every kind.
             Harness.Find("BallDeadZone").SetActive(false);
-            h.Run("click tutorialObj", Drag("touchManager", -10f), "drag ballShootTouch 0 -300");
+            h.Run(Drag("touchManager", -10f), "drag ballShootTouch 0 -300");
             EnemyManager.Instance.AllInActiveEnemy();
             BlockManager bm = BlockManager.Instance;
             bm.blockStageList.Add(new blockLineList { BlockLineList = "3.5.i.t. ........ ........ ........ nbn.g.rl".Split(' ')

@@ -2,30 +2,16 @@
 // launch, then the heroes' skills and the monsters' skills through the game scene's builder and the player loop.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
-using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Player;
 
 public class SkillMonsterTests
 {
-    // The menu's Play, then Select on the focused card (the mage) starts a new run; the tutorial closed.
-    static Harness NewRun()
-    {
-        Harness h = new Harness().Start();
-        h.Run("click Play", "wait 3", "click btnPlay", "wait 1", "click tutorialObj");
-        return h;
-    }
-
-    static bool Shown(string name) { return Harness.Find(name) != null; }
     static int Count<T>() { return Object.FindObjectsOfType(typeof(T)).Length; }
-
-    static float Hp(Enemy e)
-    {
-        return (float)typeof(EnemyHealth).GetField("hpNow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(e.enemyHealth);
-    }
 
     [Fact]
     public void G4_HeroSkills_ChargeSwipeTapCutSceneEffect_EveryHero()
@@ -37,9 +23,19 @@ public class SkillMonsterTests
             Enemy monster = EnemyManager.Instance.bossEnemy;
             monster.enemyHealth.SetMaxHp(1000f); // a monster that lasts while the skill charges
             h.Run("drag ballShootTouch 0 -300");
-            Player.Play(h, 90f, () => mage.SkillCoolRatio() >= 1f, false);
+            Assert.Contains("skillGauge [on] fill 0.00", h.Run("show slots[0]"));
+            Play(h, 90f, () => mage.SkillCoolRatio() >= 1f, false);
             h.Run("wait 0.1");
-            Assert.True(Shown("swipeToSkillText"));
+            Assert.Contains("swipeToSkillText [on] \"Swipe up to use the skill\"", h.Run("show swipeToSkillText"));
+            Assert.DoesNotContain("skillGauge [on] fill", h.Run("show slots[0]"));   // the gauge full
+
+            // The monster found on the screen, and the hero kept under it.
+            Action<Character> under = hero =>
+            {
+                string shown = h.Run("show") + h.Run("show CharacterBarGroup");
+                h.Run("drag touchManager " + (At(shown, Regex.Escape(monster.name)).Single().x - At(shown, Regex.Escape(hero.name)).Last().x) + " 0");
+            };
+            under(mage);
 
             // A swipe up: the black screen, time slowed almost to a stop, the charged hero's button.
             h.Run("drag touchManager 0 400", "wait 0.2");
@@ -49,7 +45,8 @@ public class SkillMonsterTests
             Assert.True(mage.SkillCoolRatio() < 1f);   // the charge spent
             Assert.Single(Object.FindObjectsOfType(typeof(SkillCutScene)));
             Assert.False(Shown("skillUIGroup"));
-            h.Run("wait 3");
+            for (int i = 0; i < 10; i++) under(mage);
+            h.Run("wait 1");
             Assert.True(Hp(monster) < hp);   // the fire rockets hit
             Assert.Equal(1f, Time.timeScale);
             Assert.Empty(Object.FindObjectsOfType(typeof(SkillCutScene)));
@@ -59,7 +56,6 @@ public class SkillMonsterTests
             // hurt but by the buff, the heal and the joker's and elementalist's draws, whose meteors may miss) and leaves.
             Harness.Find("BallDeadZone").SetActive(false); // balls stay in play, so time runs on
             monster.GetComponent<EnemyType>().StopAllCoroutines();   // the monster casts no more, so it stays in reach
-            float scale = Screen.height / (2f * Camera.main.orthographicSize);
             foreach (CHARACTERTYPE type in Enum.GetValues(typeof(CHARACTERTYPE)))
             {
                 if (type == CHARACTERTYPE.CHARACTERTYPE_END) continue;
@@ -67,7 +63,6 @@ public class SkillMonsterTests
                 monster.enemyHealth.SetMaxHp(1000f);
                 Character hero = gm.characterBarGroup.characterList.Last();
                 h.Run("wait 1");
-                h.Run(string.Format(CultureInfo.InvariantCulture, "drag touchManager {0} 0", (monster.transform.position.x - hero.transform.position.x) * scale));
                 int cuts = 0;
                 foreach (Action skill in hero.skillAmount == SKILLAMOUNT.TWO ? new Action[] { hero.Skill, hero.Skill2 } : new Action[] { hero.Skill })
                 {
@@ -75,7 +70,8 @@ public class SkillMonsterTests
                     skill();
                     h.Run("wait 0.1");
                     cuts += Count<SkillCutScene>();
-                    h.Run("wait 3");
+                    for (int i = 0; i < 10; i++) under(hero);
+                    h.Run("wait 2");
                 }
                 Assert.Equal(hero.skillAmount == SKILLAMOUNT.TWO ? 2 : 1, cuts);
                 Assert.True(Hp(monster) < 1000f || type == CHARACTERTYPE.MUSICIAN || type == CHARACTERTYPE.HEALER || type == CHARACTERTYPE.JOKER || type == CHARACTERTYPE.ELEMENTALMASTER, type + " hurts the monster");
@@ -151,7 +147,7 @@ public class SkillMonsterTests
                 {
                     h.Run("wait 0.1");
                     seen |= sign();
-                    hurt |= bar.characterList.Any(c => c.HealthRatio() < 1f);
+                    hurt |= h.Run("show dockTrans").Contains("healthGauge [on] fill");   // a hero's health gauge dropped
                     stunned |= bar.isMoveStop;
                 }
                 Assert.True(seen);

@@ -13,8 +13,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static void SetFloat(string key, float value) { PlayerPrefs.SetFloat(key, value); }
         public static bool GetBool(string key, bool defaultValue) { return PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) != 0; }
         public static void SetBool(string key, bool value) { PlayerPrefs.SetInt(key, value ? 1 : 0); }
-        public static bool HasKey(string key) { return PlayerPrefs.HasKey(key); }
-        public static void DeleteKey(string key) { PlayerPrefs.DeleteKey(key); }
         public static void DeleteAll() { PlayerPrefs.DeleteAll(); }
         public static void Save() { PlayerPrefs.Save(); }
     }

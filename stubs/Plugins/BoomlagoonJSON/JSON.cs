@@ -3,8 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
-using System.Text;
 using System.Text.Json;
 
 namespace Boomlagoon.JSON
@@ -40,19 +38,6 @@ namespace Boomlagoon.JSON
                 default: return new JSONValue(JSONValueType.Null);
             }
         }
-
-        public override string ToString()
-        {
-            switch (Type)
-            {
-                case JSONValueType.String: return JsonSerializer.Serialize(Str);
-                case JSONValueType.Number: return Number.ToString("R", CultureInfo.InvariantCulture);
-                case JSONValueType.Object: return Obj.ToString();
-                case JSONValueType.Array: return Array.ToString();
-                case JSONValueType.Boolean: return Boolean ? "true" : "false";
-                default: return "null";
-            }
-        }
     }
 
     public class JSONArray : IEnumerable<JSONValue>
@@ -71,14 +56,6 @@ namespace Boomlagoon.JSON
 
         public IEnumerator<JSONValue> GetEnumerator() { return values.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return values.GetEnumerator(); }
-
-        public override string ToString()
-        {
-            StringBuilder sb = new StringBuilder("[");
-            for (int i = 0; i < values.Count; i++)
-                sb.Append(i > 0 ? "," : "").Append(values[i] == null ? "null" : values[i].ToString());
-            return sb.Append(']').ToString();
-        }
     }
 
     public class JSONObject
@@ -104,26 +81,11 @@ namespace Boomlagoon.JSON
         }
 
         public JSONValue this[string key] { get { return GetValue(key); } }
-        public bool ContainsKey(string key) { return values.ContainsKey(key); }
         public JSONValue GetValue(string key) { JSONValue v; return key != null && values.TryGetValue(key, out v) ? v : null; }
 
         public string GetString(string key) { JSONValue v = GetValue(key); return v != null && v.Type == JSONValueType.String ? v.Str : null; }
         public double GetNumber(string key) { JSONValue v = GetValue(key); return v != null && v.Type == JSONValueType.Number ? v.Number : double.NaN; }
         public bool GetBoolean(string key) { JSONValue v = GetValue(key); return v != null && v.Type == JSONValueType.Boolean && v.Boolean; }
-        public JSONObject GetObject(string key) { JSONValue v = GetValue(key); return v != null && v.Type == JSONValueType.Object ? v.Obj : null; }
         public JSONArray GetArray(string key) { JSONValue v = GetValue(key); return v != null && v.Type == JSONValueType.Array ? v.Array : null; }
-
-        public override string ToString()
-        {
-            StringBuilder sb = new StringBuilder("{");
-            bool first = true;
-            foreach (KeyValuePair<string, JSONValue> kv in values)
-            {
-                if (!first) sb.Append(',');
-                first = false;
-                sb.Append(JsonSerializer.Serialize(kv.Key)).Append(':').Append(kv.Value == null ? "null" : kv.Value.ToString());
-            }
-            return sb.Append('}').ToString();
-        }
     }
 }

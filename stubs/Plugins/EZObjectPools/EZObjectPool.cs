@@ -1,5 +1,6 @@
 // Working replacement of the EZ Object Pools pool component, written for this project from its callers:
-// a named pool of clones of Template, handed out inactive-to-active at a given position and rotation.
+// a named pool of clones of Template, made as they are asked for (the pools here grow as needed) and handed out
+// inactive-to-active at a given position and rotation.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,17 +10,9 @@ namespace EZObjectPools
     {
         public GameObject Template;
         public string PoolName;
-        public int PoolSize;
         public bool AutoResize;
-        public bool InstantiateOnAwake;
 
         private readonly List<GameObject> objects = new List<GameObject>();
-
-        void Awake()
-        {
-            if (InstantiateOnAwake)
-                while (objects.Count < PoolSize && MakeObject() != null) { }
-        }
 
         // The clone is made inactive, so it runs no Awake/OnEnable until it is handed out.
         private GameObject MakeObject()
@@ -39,7 +32,7 @@ namespace EZObjectPools
             objects.RemoveAll(o => o == null);
             for (int i = 0; i < objects.Count; i++)
                 if (!objects[i].activeSelf) { obj = objects[i]; break; }
-            if (obj == null && (AutoResize || objects.Count < PoolSize))
+            if (obj == null && AutoResize)
                 obj = MakeObject();
             if (obj == null) return false;
             obj.transform.position = pos;

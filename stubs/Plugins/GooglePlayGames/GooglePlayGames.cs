@@ -20,7 +20,6 @@ namespace GooglePlayGames
     {
         internal PlayGamesLocalUser() { }
         public bool authenticated { get; internal set; }
-        public string userName { get { return authenticated ? "Player" : string.Empty; } }
 
         public void Authenticate(Action<bool> callback)
         {
@@ -48,8 +47,6 @@ namespace GooglePlayGames
         }
 
         public ILocalUser localUser { get { return user; } }
-        public IReadOnlyDictionary<string, long> ReportedScores { get { return scores; } }
-        public IReadOnlyDictionary<string, double> ReportedAchievements { get { return achievements; } }
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {

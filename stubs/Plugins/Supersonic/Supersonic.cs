@@ -47,15 +47,7 @@ public class SupersonicError
     public string getDescription() { return description; }
 }
 
-public class SupersonicPlacement
-{
-    readonly string placementName, rewardName;
-    readonly int rewardAmount;
-    public SupersonicPlacement(string placementName, string rewardName, int rewardAmount) { this.placementName = placementName; this.rewardName = rewardName; this.rewardAmount = rewardAmount; }
-    public string getRewardName() { return rewardName; }
-    public int getRewardAmount() { return rewardAmount; }
-    public string getPlacementName() { return placementName; }
-}
+public class SupersonicPlacement { }
 
 public static class SupersonicEvents
 {
@@ -109,7 +101,7 @@ sealed class RewardedVideoRunner : MonoBehaviour
     {
         yield return new WaitForSecondsRealtime(1f);
         SupersonicEvents.RaiseVideoEnd();
-        SupersonicEvents.RaiseRewarded(new SupersonicPlacement("DefaultRewardedVideo", "Virtual Item", 1));
+        SupersonicEvents.RaiseRewarded(new SupersonicPlacement());
         SupersonicEvents.RaiseClosed();
         Debug.Log("[ads] rewarded video finished");
     }

@@ -48,7 +48,6 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; private set; }
         public bool availableToPurchase { get { return true; } }
         public bool hasReceipt { get { return false; } }
-        public string receipt { get { return null; } }
         internal Product(ProductDefinition definition) { this.definition = definition; }
     }
 

@@ -19,7 +19,5 @@ namespace UnityEngine
         internal static void Reset() { s_Down.Clear(); }
 
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_Down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
     }
 }

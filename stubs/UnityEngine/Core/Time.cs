@@ -18,7 +18,6 @@ namespace UnityEngine
         public static float unscaledTime { get { return s_UnscaledTime; } }
         public static float realtimeSinceStartup { get { return s_UnscaledTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime { get { return s_FixedTime; } }
         public static int frameCount { get { return s_FrameCount; } }
 
         internal static void BeginFrame()

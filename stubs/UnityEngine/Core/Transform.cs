@@ -54,8 +54,6 @@ namespace UnityEngine
         public Vector3 lossyScale { get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); } }
 
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -133,22 +131,20 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         [NonSerialized] internal Vector2 m_SizeDelta = new Vector2(100f, 100f);
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
         internal override void CopyLocal(Transform other)
         {
             base.CopyLocal(other);
             RectTransform r = other as RectTransform;
-            if (r != null) { m_SizeDelta = r.m_SizeDelta; anchorMin = r.anchorMin; anchorMax = r.anchorMax; pivot = r.pivot; }
+            if (r != null) { m_SizeDelta = r.m_SizeDelta; pivot = r.pivot; }
         }
 
         internal override void CopyFrom(Transform other)
         {
             base.CopyFrom(other);
             RectTransform r = other as RectTransform;
-            if (r != null) { m_SizeDelta = r.m_SizeDelta; anchorMin = r.anchorMin; anchorMax = r.anchorMax; pivot = r.pivot; }
+            if (r != null) { m_SizeDelta = r.m_SizeDelta; pivot = r.pivot; }
         }
 
         // Anchors sit at the parent's centre in this stand-in, so the anchored position is the local position.

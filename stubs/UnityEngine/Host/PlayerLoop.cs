@@ -47,10 +47,6 @@ namespace UnityEngine
         {
             foreach (Behaviour b in s_EngineBehaviours.ToArray()) if (b is T && !b.m_Destroyed && b.m_EnableCalled) yield return (T)b;
         }
-        internal static IEnumerable<T> LiveScripts<T>() where T : class
-        {
-            foreach (MonoBehaviour b in s_Behaviours.ToArray()) if (b is T && !b.m_Destroyed && b.m_EnableCalled) yield return b as T;
-        }
         internal static void QueueStart(MonoBehaviour mb) { s_PendingStart.Add(mb); }
         internal static void AddCoroutine(Coroutine c) { s_Coroutines.Add(c); }
 

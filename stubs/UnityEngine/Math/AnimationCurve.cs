@@ -1,6 +1,5 @@
 // Part of the engine stand-in (Unity's maths type AnimationCurve), written for this project.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -22,9 +21,6 @@ namespace UnityEngine
             }
         }
 
-        public int length { get { return m_Keys.Length; } }
-        public Keyframe this[int index] { get { return m_Keys[index]; } }
-
         public float Evaluate(float time)
         {
             Keyframe[] k = m_Keys;
@@ -41,51 +37,11 @@ namespace UnityEngine
                  + (-2f * s3 + 3f * s2) * b.value + (s3 - s2) * dt * b.inTangent;
         }
 
-        public int AddKey(float time, float value)
-        {
-            List<Keyframe> list = new List<Keyframe>(m_Keys);
-            int index = 0;
-            while (index < list.Count && list[index].time < time) index++;
-            if (index < list.Count && list[index].time == time) return -1;
-            Keyframe key = new Keyframe(time, value);
-            if (index > 0 && index < list.Count)
-            {
-                float slope = (list[index].value - list[index - 1].value) / (list[index].time - list[index - 1].time);
-                key.inTangent = key.outTangent = slope;
-            }
-            list.Insert(index, key);
-            m_Keys = list.ToArray();
-            return index;
-        }
-
-        public int AddKey(Keyframe key)
-        {
-            List<Keyframe> list = new List<Keyframe>(m_Keys);
-            int index = 0;
-            while (index < list.Count && list[index].time < key.time) index++;
-            if (index < list.Count && list[index].time == key.time) return -1;
-            list.Insert(index, key);
-            m_Keys = list.ToArray();
-            return index;
-        }
-
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
             float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
-        }
-
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-        {
-            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, value));
-            return new AnimationCurve(new Keyframe(timeStart, value, 0f, 0f), new Keyframe(timeEnd, value, 0f, 0f));
         }
     }
 }

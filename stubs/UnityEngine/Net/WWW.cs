@@ -42,7 +42,6 @@ namespace UnityEngine
             catch (Exception e) { m_Error = e.InnerException != null ? e.InnerException.Message : e.Message; m_Bytes = new byte[0]; }
         }
 
-        public bool isDone { get { return m_Task.IsCompleted; } }
         public override bool keepWaiting { get { m_Task.Wait(TimeSpan.FromSeconds(10)); return !m_Task.IsCompleted; } }
         public string error { get { m_Task.Wait(TimeSpan.FromSeconds(10)); return m_Task.IsCompleted ? m_Error : "timed out"; } }
         public byte[] bytes { get { m_Task.Wait(TimeSpan.FromSeconds(10)); return m_Bytes ?? new byte[0]; } }

@@ -42,18 +42,12 @@ namespace UnityEngine
     public struct ContactPoint2D
     {
         public Vector2 point;
-        public Vector2 normal;
-        public Collider2D collider;
-        public Collider2D otherCollider;
     }
 
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody { get; internal set; }
         public ContactPoint2D[] contacts { get; internal set; }
-        public Vector2 relativeVelocity { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
     }

@@ -83,8 +83,8 @@ namespace UnityEngine
                         if (ib > 0f) b.body.velocity += n * (impulse * ib);
                     }
                     string msg = had ? "OnCollisionStay2D" : "OnCollisionEnter2D";
-                    Collision2D toA = Hit(cb, ca, rbb, vb - va, new[] { new ContactPoint2D { point = p, normal = -n, collider = cb, otherCollider = ca } });
-                    Collision2D toB = Hit(ca, cb, ra, va - vb, new[] { new ContactPoint2D { point = p, normal = n, collider = ca, otherCollider = cb } });
+                    Collision2D toA = Hit(cb, new[] { new ContactPoint2D { point = p } });
+                    Collision2D toB = Hit(ca, new[] { new ContactPoint2D { point = p } });
                     events.Add(() => { Send(ca, ra, msg, toA); Send(cb, rbb, msg, toB); });
                 }
 
@@ -95,8 +95,8 @@ namespace UnityEngine
                 if (o.trigger) events.Insert(0, () => { Send(o.a, o.ba, "OnTriggerExit2D", o.b); Send(o.b, o.bb, "OnTriggerExit2D", o.a); });
                 else events.Insert(0, () =>
                 {
-                    Send(o.a, o.ba, "OnCollisionExit2D", Hit(o.b, o.a, o.bb, Vector2.zero, new ContactPoint2D[0]));
-                    Send(o.b, o.bb, "OnCollisionExit2D", Hit(o.a, o.b, o.ba, Vector2.zero, new ContactPoint2D[0]));
+                    Send(o.a, o.ba, "OnCollisionExit2D", Hit(o.b, new ContactPoint2D[0]));
+                    Send(o.b, o.bb, "OnCollisionExit2D", Hit(o.a, new ContactPoint2D[0]));
                 });
             }
             s_Contacts = now;
@@ -120,9 +120,9 @@ namespace UnityEngine
             t.position = new Vector3(p.x + d.x, p.y + d.y, p.z);
         }
 
-        static Collision2D Hit(Collider2D other, Collider2D own, Rigidbody2D otherBody, Vector2 relative, ContactPoint2D[] contacts)
+        static Collision2D Hit(Collider2D other, ContactPoint2D[] contacts)
         {
-            return new Collision2D { collider = other, otherCollider = own, rigidbody = otherBody, relativeVelocity = relative, contacts = contacts };
+            return new Collision2D { collider = other, contacts = contacts };
         }
 
         // Messages go to every script on the collider's object (Unity sends them to disabled scripts too), and to the

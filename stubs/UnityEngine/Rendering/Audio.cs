@@ -17,7 +17,6 @@ namespace UnityEngine
         public int priority = 128;
         public bool loop;
         public bool playOnAwake = true;
-        public bool mute;
         [NonSerialized] bool m_Playing;
         [NonSerialized] public AudioClip lastOneShot;
 

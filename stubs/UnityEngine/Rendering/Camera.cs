@@ -6,10 +6,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
-        public float fieldOfView = 60f;
-        public Color backgroundColor = Color.black;
 
         public static Camera main
         {
@@ -46,9 +43,6 @@ namespace UnityEngine
     {
         public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
         public Camera worldCamera;
-        public float scaleFactor = 1f;
-        public int sortingOrder;
-        public bool overrideSorting;
     }
 
     public static class RectTransformUtility
@@ -59,10 +53,6 @@ namespace UnityEngine
             Vector3 local = rect.InverseTransformPoint(world);
             localPoint = new Vector2(local.x, local.y);
             return true;
-        }
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
-        {
-            return cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);
         }
     }
 }

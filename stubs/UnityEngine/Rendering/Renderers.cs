@@ -24,11 +24,8 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         public Vector3[] m_Positions = new Vector3[2];
-        public int positionCount { get { return m_Positions.Length; } set { Array.Resize(ref m_Positions, value); } }
         public void SetPositions(Vector3[] positions) { m_Positions = (Vector3[])positions.Clone(); }
-        public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
         public Vector3 GetPosition(int index) { return m_Positions[index]; }
-        public Color startColor = Color.white, endColor = Color.white;
     }
 
     public class TrailRenderer : Renderer
@@ -53,7 +50,6 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture;
-        public Rect rect;
     }
 
     public class Texture : Object
@@ -77,7 +73,6 @@ namespace UnityEngine
             return true;
         }
         public byte[] EncodeToPNG() { return m_Bytes == null ? null : (byte[])m_Bytes.Clone(); }
-        public void Apply() { }
     }
 
     public static class SortingLayer
@@ -91,7 +86,5 @@ namespace UnityEngine
         public static void DrawWireCube(Vector3 center, Vector3 size) { }
         public static void DrawWireSphere(Vector3 center, float radius) { }
         public static void DrawIcon(Vector3 center, string name) { }
-        public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 }

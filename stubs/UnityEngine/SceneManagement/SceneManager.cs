@@ -7,7 +7,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         internal int m_Index;
-        public int buildIndex { get { return m_Index; } }
         public string name { get { return m_Index >= 0 && m_Index < PlayerLoop.s_Scenes.Count ? PlayerLoop.s_Scenes[m_Index].name : ""; } }
     }
 
