@@ -56,7 +56,7 @@ public static class Player
                 x = 31f + Math.Min(Math.Abs(x), 2036f - Math.Abs(x));
             }
             last = low;
-            h.Run("drag touchManager " + Mathf.RoundToInt(x - bar.x) + " 0");
+            h.Run(string.Format(CultureInfo.InvariantCulture, "drag touchManager {0} 0", Mathf.RoundToInt(x - bar.x)));
         }
     }
 

@@ -2,6 +2,7 @@
 // launch, then the heroes' skills and the monsters' skills through the game scene's builder and the player loop.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -33,7 +34,8 @@ public class SkillMonsterTests
             Action<Character> under = hero =>
             {
                 string shown = h.Run("show") + h.Run("show CharacterBarGroup");
-                h.Run("drag touchManager " + (At(shown, Regex.Escape(monster.name)).Single().x - At(shown, Regex.Escape(hero.name)).Last().x) + " 0");
+                float dx = At(shown, Regex.Escape(monster.name)).Single().x - At(shown, Regex.Escape(hero.name)).Last().x;
+                h.Run(string.Format(CultureInfo.InvariantCulture, "drag touchManager {0} 0", dx));
             };
             under(mage);
 
