@@ -10,6 +10,11 @@ public class ADSManager : MonoBehaviour
     #region ironsource
     public const string SuperSonicIOS = "YOUR_SUPERSONIC_IOS_APP_KEY";
     public const string SuperSonicAndroid = "YOUR_SUPERSONIC_ANDROID_APP_KEY";
+#if UNITY_IPHONE
+    const string SuperSonicAppKey = SuperSonicIOS;
+#else
+    const string SuperSonicAppKey = SuperSonicAndroid;
+#endif
     #endregion
 
     #region admob
@@ -26,7 +31,7 @@ public class ADSManager : MonoBehaviour
 
     int currentAdmobShowCount = 1;
 
-    string uniqueUserId = SystemInfo.deviceUniqueIdentifier;
+    string uniqueUserId;
 
 
     #endregion
@@ -61,6 +66,7 @@ public class ADSManager : MonoBehaviour
     
     void Start()
     {
+        uniqueUserId = SystemInfo.deviceUniqueIdentifier;
         if (analytics != null)
         {
             analytics.StartSession();
@@ -81,7 +87,7 @@ public class ADSManager : MonoBehaviour
         SupersonicEvents.onVideoStartEvent += VideoStartEvent;
         SupersonicEvents.onVideoEndEvent += VideoEndEvent;
 
-        Supersonic.Agent.initRewardedVideo(SuperSonicAndroid, uniqueUserId);
+        Supersonic.Agent.initRewardedVideo(SuperSonicAppKey, uniqueUserId);
 
         LineBannerCreate();
     }
@@ -122,17 +128,17 @@ public class ADSManager : MonoBehaviour
     public void ShowRewardVideo(REWAREDTYPE type)
     {
         Debug.Log("Call rewardVideo");
+        rewardVideoType = type;
+        prevTimeScale = Time.timeScale;
         if (Supersonic.Agent.isRewardedVideoAvailable())
         {
-            rewardVideoType = type;
-            prevTimeScale = Time.timeScale;
             Time.timeScale = 0;
             UIManager.Instance.TouchBlockOn();
             Supersonic.Agent.showRewardedVideo();
         }
         else
         {
-            Supersonic.Agent.initRewardedVideo(SuperSonicAndroid, uniqueUserId);
+            Supersonic.Agent.initRewardedVideo(SuperSonicAppKey, uniqueUserId);
             Supersonic.Agent.showRewardedVideo();
         }
     }
@@ -146,10 +152,10 @@ public class ADSManager : MonoBehaviour
     void RewardedVideoAdClosedEvent()
     {
         Debug.Log("video close");
+        Time.timeScale = prevTimeScale;
         if (isSeeVideoToTheEnd)
         {
             Debug.Log("onReward call");
-            Time.timeScale = prevTimeScale;
             switch (rewardVideoType)
             {
                 case REWAREDTYPE.ONEMORE:
@@ -211,6 +217,10 @@ public class ADSManager : MonoBehaviour
         #else
         adUnitId = "unexpected_platform";
 #endif
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         interstitial = new InterstitialAd(adUnitId);
 
         AdRequest request = new AdRequest.Builder().Build();
@@ -231,8 +241,11 @@ public class ADSManager : MonoBehaviour
             else
             {
                 RequestInterstitial();
-                interstitial.Show();
-                Debug.Log("show admob interstitial success!!!!");
+                if (interstitial.IsLoaded())
+                {
+                    interstitial.Show();
+                    Debug.Log("show admob interstitial success!!!!");
+                }
             }
 
 

@@ -369,11 +369,12 @@ public class AudioManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops sfxSource and sets sfxOff, so PlaySFX returns at once until SFXStart clears it.
+    /// Stops both effect sources and sets sfxOff, so PlaySFX returns at once until SFXStart clears it.
     /// </summary>
     public void SFXStop()
     {
         sfxSource.Stop();
+        sfxSource2.Stop();
         sfxOff = true;
     }
 

@@ -228,7 +228,7 @@ public class Ball : MonoBehaviour
         rigidbody2D.gravityScale = 0;
 
 
-        float vel = rigidbody2D.velocity.magnitude;
+        float vel = rigidbody2D.velocity.magnitude / (isSlow ? 0.25f : 1f);
         vel = Mathf.Min(vel + 0.2f, maxSpeed);
         rigidbody2D.velocity = Vector2.zero;
         

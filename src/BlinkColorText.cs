@@ -38,6 +38,7 @@ public class BlinkColorText : MonoBehaviour
     //active 상태가 되면 다시 초기화 시켜주기
     void OnEnable()
     {
+        StopCoroutine("BlinkCoroutine");
         StartCoroutine("BlinkCoroutine");
     }
 

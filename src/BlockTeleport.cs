@@ -11,8 +11,8 @@ public class BlockTeleport : Block
             return;
 
         BlockManager bm = BlockManager.Instance;
+        bm.DisableBlockType(posX, posY);   // its own slot is free to draw, so a full map still has one
         Vector3 pos = bm.GetPositionRandomTile();
-        bm.DisableBlockType(posX, posY);
         posX = Mathf.RoundToInt((pos.x - bm.startPosX) / bm.WIDTH);
         posY = Mathf.RoundToInt((bm.startPosY - pos.y) / (bm.height * 0.8f));
         bm.EnableBlockType(posX, posY, myBlockType);

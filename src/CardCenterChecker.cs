@@ -562,7 +562,7 @@ public class CardCenterChecker : MonoBehaviour
             }
 
             PlayerInfo.Instance.adGetOverAction = currCard.CheckCardStatus;
-            PlayerInfo.Instance.adGetOverAction = ChangeButton;
+            PlayerInfo.Instance.adGetOverAction += ChangeButton;
         }
     }
     

@@ -127,10 +127,10 @@ public class Character : MonoBehaviour {
 
             if (Random.Range(0, 2) == 0) {
                 transform.DOMoveX(-1f, 1.5f).SetRelative();
-                rlz.rotatePerSecAngle = Mathf.Abs(rlz.rotatePerSecAngle);
+                if (rlz != null) rlz.rotatePerSecAngle = Mathf.Abs(rlz.rotatePerSecAngle);
             } else {
                 transform.DOMoveX(1f, 1.5f).SetRelative();
-                rlz.rotatePerSecAngle = -Mathf.Abs(rlz.rotatePerSecAngle);
+                if (rlz != null) rlz.rotatePerSecAngle = -Mathf.Abs(rlz.rotatePerSecAngle);
             }
 
             spriteRenderer.transform.parent.DOMoveY(.5f, .75f).SetRelative().SetEase(Ease.Linear).SetLoops(2, LoopType.Yoyo);
@@ -155,6 +155,9 @@ public class Character : MonoBehaviour {
         if (btnCharSkill != null) {
             btnCharSkill.gameObject.SetActive(false);
         }
+        if (btnCharSkill2 != null) {
+            btnCharSkill2.gameObject.SetActive(false);
+        }
     }
 
     public void Skill2() {
@@ -163,6 +166,9 @@ public class Character : MonoBehaviour {
         }
         skillCoolTotalTime = 0f;
 
+        if (btnCharSkill != null) {
+            btnCharSkill.gameObject.SetActive(false);
+        }
         if (btnCharSkill2 != null) {
             btnCharSkill2.gameObject.SetActive(false);
         }

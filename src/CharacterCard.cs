@@ -77,8 +77,9 @@ public class CharacterCard : MonoBehaviour
 
     private void OnEnable()
     {
-        // Undoes any scale left by the selection pulse so a re-enabled card starts at normal size,
-        // then sets every graphic to white, which shows the sprites untinted.
+        // Stops and undoes any scale left by the selection pulse so a re-enabled card starts at
+        // normal size, then sets every graphic to white, which shows the sprites untinted.
+        transform.DOKill();
         transform.localScale = Vector3.one;
         myImage.color = Color.white;
         bgImage.color = Color.white;
@@ -94,8 +95,8 @@ public class CharacterCard : MonoBehaviour
         myCharacter = charType;
 
         // The displayed name is looked up by type through PlayerInfo; this is skipped when no text
-        // component is assigned.
-        if (textImage != null)
+        // component is assigned or no character is given.
+        if (textImage != null && charType != null)
             textImage.text = PlayerInfo.Instance.GetCharacterTypeText(charType.myType);
 
         if (myCharacter != null)

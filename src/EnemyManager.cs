@@ -116,6 +116,9 @@ public class EnemyManager : MonoBehaviour
             case 1:
                 spawnPos.x = (0.6f);
                 break;
+            case 2:
+                spawnPos.x = 0f;
+                break;
         }
 
         switch (type)

@@ -76,7 +76,7 @@ public class EnemySpawn : MonoBehaviour {
                 // by 1.3. The enemy falls for 0.5 s, squashes to 1.2 by 0.7, then settles at scale
                 // 1.
                 transform.position = spawnPos + new Vector3(0f, 4f, 0f);
-                if (skinRenderer.transform.parent.name == "Model")
+                if (skinRenderer && skinRenderer.transform.parent != null && skinRenderer.transform.parent.name == "Model")
                 {
                     skinRenderer.enabled = true;
                 }
@@ -99,7 +99,7 @@ public class EnemySpawn : MonoBehaviour {
                 break;
             case SPAWNTYPE.SizeUp:
                 transform.position = spawnPos;
-                if (skinRenderer.transform.parent.name == "Model")
+                if (skinRenderer && skinRenderer.transform.parent != null && skinRenderer.transform.parent.name == "Model")
                 {
                     skinRenderer.enabled = true;
                 }

@@ -180,9 +180,8 @@ public class GameManager : MonoBehaviour
 
 		if (IsInvoking("MoveStageStop")){
 			CancelInvoke("MoveStageStop");
-		} else {
-			Invoke("MoveStageStop", 1.4f);
 		}
+		Invoke("MoveStageStop", 1.4f);
 
 		StartCoroutine("MoveFootStepSound");
 	}
@@ -194,7 +193,7 @@ public class GameManager : MonoBehaviour
 
 		while (true)
 		{
-			AudioManager.Instance.PlaySFX("character_footstep_0" + index.ToString());
+			AudioManager.Instance.PlaySFX("character_footstep_" + index.ToString("00"));
 
 			index++;
 			if (index == 11)

@@ -33,18 +33,16 @@ public class GolemRadialFire : EnemySkill
 
         yield return new WaitForSeconds(0.15f);
         Vector3 spawnPos = transform.position;
-        GameObject newObj = null;
+        GameObject[] newObjs = new GameObject[fireCount];
         Vector3 dir = Vector3.down;
 
-        if (ObjectPoolManager.TryGetNextObject("GolemRock", spawnPos, Quaternion.identity, out newObj))
+        for (int i = 0; i < fireCount; i++)
         {
-
+            if (ObjectPoolManager.TryGetNextObject("GolemRock", spawnPos, Quaternion.identity, out newObjs[i]))
+                GameManager.Instance.AddShootMonsterTooSaChe(newObjs[i]);
         }
 
         AudioManager.Instance.PlaySFX("golem_rock_generate");
-
-        if (newObj)
-            GameManager.Instance.AddShootMonsterTooSaChe(newObj);
 
         yield return new WaitForSeconds(0.35f);
 
@@ -52,12 +50,13 @@ public class GolemRadialFire : EnemySkill
 
         AudioManager.Instance.ThrowSound();
 
-        if (newObj != null)
+        // The rocks spread intervalAngle apart, centred on straight down.
+        for (int i = 0; i < fireCount; i++)
         {
-            GolemRockBall newBall = newObj.GetComponent<GolemRockBall>();
+            GolemRockBall newBall = newObjs[i] != null ? newObjs[i].GetComponent<GolemRockBall>() : null;
 
             if (newBall != null)
-                newBall.Fire(dir);
+                newBall.Fire(Quaternion.Euler(0f, 0f, intervalAngle * (i - (fireCount - 1) * 0.5f)) * dir);
         }
 
         yield return new WaitForSeconds(0.4f);

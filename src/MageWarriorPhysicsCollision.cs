@@ -36,10 +36,21 @@ public class MageWarriorPhysicsCollision : MonoBehaviour
         }
     }
 
+    private void OnTriggerExit2D(Collider2D other) 
+    {
+        if(other.CompareTag("Enemy")) {
+            Enemy enemy = other.GetComponentInParent<Enemy>();
+
+            if(enemy && enemySet.Contains(enemy)) {
+                enemySet.Remove(enemy);
+            }
+        }
+    }
+
     public void EnemyHurt(float damage) {
         foreach (var enemy in enemySet)
         {
-            enemy.HurtDamagePercent(0.4f);
+            enemy.HurtDamagePercent(damage);
             ParticleManager.Instance.ParticlePlay("HitBerserker",
             enemy.transform.position + new Vector3(0, 0.45f, 0), Quaternion.identity, 1.0f);
         }

@@ -96,6 +96,8 @@ public class MainObject : MonoBehaviour
     //깃발 쫄쫄쫄, 배너 두근두근
     void AnimationOver()
     {
+        flag.DOKill();
+        ddabongRageImgTrans.DOKill();
         flag.DOLocalRotateQuaternion(Quaternion.identity, 0.6f).OnComplete(() =>
         {
             flag.DOScale(1.04f, 0.3f).SetEase(Ease.InQuad).SetLoops(-1, LoopType.Yoyo);

@@ -127,9 +127,10 @@ public class ParticleManager : MonoBehaviour {
 		particleTable = new Dictionary<string, ParticleSystem>();
 		LoadParticle();
 	}
+	// A pooled particle destroyed with an object it was parented to is made again.
 	public ParticleSystem ReadyParticle(string name)
 	{
-		if (particleTable.ContainsKey(name)){
+		if (particleTable.ContainsKey(name) && particleTable[name] != null){
 			return particleTable[name];
 		}
 		GameObject _object = Resources.Load("Prefabs/Particles/" + name) as GameObject;
@@ -146,7 +147,7 @@ public class ParticleManager : MonoBehaviour {
 		_particle.transform.localPosition = Vector3.zero;
 		_particle.transform.localRotation = Quaternion.identity;
 		_particle.SetActive(false);
-		particleTable.Add(name, _result);
+		particleTable[name] = _result;
 		return _result;
 	}
 	public ParticleSystem GetParticleSystem(string name)
@@ -175,7 +176,7 @@ public class ParticleManager : MonoBehaviour {
 	public void ParticleBurst(string name, int num)
 	{
 		if (particleTable.ContainsKey(name)){
-			ParticleSystem _particle = particleTable[name];
+			ParticleSystem _particle = ReadyParticle(name);
 			if (_particle != null){
 				if (!_particle.gameObject.activeSelf){
 					_particle.gameObject.SetActive(true);
@@ -195,7 +196,7 @@ public class ParticleManager : MonoBehaviour {
 	public void ParticleBurst(string name, int num, Vector3 pos, Quaternion rot, Vector3 scale)
 	{
 		if (particleTable.ContainsKey(name)){
-			ParticleSystem _particle = particleTable[name];
+			ParticleSystem _particle = ReadyParticle(name);
 			if (_particle != null){
 				if (!_particle.gameObject.activeSelf){
 					_particle.gameObject.SetActive(true);
@@ -214,7 +215,7 @@ public class ParticleManager : MonoBehaviour {
 	public void ParticleBurst(string name, int num, Vector3 pos, Quaternion rot, float scale = 1f)
 	{
 		if (particleTable.ContainsKey(name)){
-			ParticleSystem _particle = particleTable[name];
+			ParticleSystem _particle = ReadyParticle(name);
 			if (_particle != null){
 				if (!_particle.gameObject.activeSelf){
 					_particle.gameObject.SetActive(true);
@@ -235,7 +236,7 @@ public class ParticleManager : MonoBehaviour {
 	public void ParticleBurst(string name, int num, Vector3 pos, Quaternion rot, float scale, Color color)
 	{
 		if (particleTable.ContainsKey(name)){
-			ParticleSystem _particle = particleTable[name];
+			ParticleSystem _particle = ReadyParticle(name);
 			if (_particle != null){
 				if (!_particle.gameObject.activeSelf){
 					_particle.gameObject.SetActive(true);
@@ -257,7 +258,7 @@ public class ParticleManager : MonoBehaviour {
 	public void ParticleBurst(string name, int num, Vector3 pos, Quaternion rot, float scale, Transform parent)
 	{
 		if (particleTable.ContainsKey(name)){
-			ParticleSystem _particle = particleTable[name];
+			ParticleSystem _particle = ReadyParticle(name);
 			if (_particle != null){
 				if (!_particle.gameObject.activeSelf){
 					_particle.gameObject.SetActive(true);
@@ -276,7 +277,7 @@ public class ParticleManager : MonoBehaviour {
 	public void ParticlePlay(string name)
 	{
 		if (particleTable.ContainsKey(name)){
-			ParticleSystem _particle = particleTable[name];
+			ParticleSystem _particle = ReadyParticle(name);
 			if (_particle != null){
 				if (!_particle.gameObject.activeSelf){
 					_particle.gameObject.SetActive(true);
@@ -291,7 +292,7 @@ public class ParticleManager : MonoBehaviour {
 	public void ParticlePlay(string name, Vector3 pos, Quaternion rot, Vector3 scale)
 	{
 		if (particleTable.ContainsKey(name)){
-			ParticleSystem _particle = particleTable[name];
+			ParticleSystem _particle = ReadyParticle(name);
 			if (_particle != null){
 				if (!_particle.gameObject.activeSelf){
 					_particle.gameObject.SetActive(true);
@@ -309,7 +310,7 @@ public class ParticleManager : MonoBehaviour {
 	public void ParticlePlay(string name, Vector3 pos, Quaternion rot, float scale = 1f)
 	{
 		if (particleTable.ContainsKey(name)){
-			ParticleSystem _particle = particleTable[name];
+			ParticleSystem _particle = ReadyParticle(name);
 			if (_particle != null){
 				if (!_particle.gameObject.activeSelf){
 					_particle.gameObject.SetActive(true);
@@ -327,7 +328,7 @@ public class ParticleManager : MonoBehaviour {
 	public void ParticlePlay(string name, Vector3 pos, Quaternion rot, Vector3 scale, Transform parent)
 	{
 		if (particleTable.ContainsKey(name)){
-			ParticleSystem _particle = particleTable[name];
+			ParticleSystem _particle = ReadyParticle(name);
 			if (_particle != null){
 				if (!_particle.gameObject.activeSelf){
 					_particle.gameObject.SetActive(true);
@@ -343,12 +344,12 @@ public class ParticleManager : MonoBehaviour {
 	public void ParticleStop(string name)
 	{
 		if (particleTable.ContainsKey(name)){
-			ParticleSystem _particle = particleTable[name];
+			ParticleSystem _particle = ReadyParticle(name);
 			if (_particle != null && _particle.isPlaying){
 				if (!_particle.gameObject.activeSelf){
 					_particle.gameObject.SetActive(true);
 				}
-				_particle.transform.SetParent(null, true);
+				_particle.transform.SetParent(transform, true);
 				_particle.transform.localScale = Vector3.one;
 				_particle.Stop();
 			}
@@ -357,12 +358,12 @@ public class ParticleManager : MonoBehaviour {
 	public void ParticleStop(string name, Vector3 pos, Quaternion rot, Vector3 scale)
 	{
 		if (particleTable.ContainsKey(name)){
-			ParticleSystem _particle = particleTable[name];
+			ParticleSystem _particle = ReadyParticle(name);
 			if (_particle != null && _particle.isPlaying){
 				if (!_particle.gameObject.activeSelf){
 					_particle.gameObject.SetActive(true);
 				}
-				_particle.transform.SetParent(null, true);
+				_particle.transform.SetParent(transform, true);
 				_particle.transform.position = pos;
 				_particle.transform.rotation = rot;
 				_particle.transform.localScale = scale;
@@ -374,6 +375,9 @@ public class ParticleManager : MonoBehaviour {
 	{
 		var _enum = particleTable.GetEnumerator();
 		while(_enum.MoveNext()){
+			if (_enum.Current.Value == null){
+				continue;
+			}
 			_enum.Current.Value.Stop();
 			_enum.Current.Value.gameObject.SetActive(false);
 		}

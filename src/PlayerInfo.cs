@@ -108,6 +108,10 @@ public class PlayerInfo : MonoBehaviour
                 myHaveCharacterList.Add((CHARACTERTYPE)i);
                 Debug.Log("i have " + (CHARACTERTYPE)i); 
             }
+            if (ObscuredPrefs.GetBool(SKIN + i, false))
+            {
+                myHaveSkinList.Add((SKINTYPE)i);
+            }
         }
 
 
@@ -325,6 +329,10 @@ public class PlayerInfo : MonoBehaviour
         ObscuredPrefs.SetInt(SAVEDBALLCOUNT, GameManager.Instance.BALLCOUNT);
         ObscuredPrefs.SetInt(SAVEDBALLDAMAGE, GameManager.Instance.BALLDAMAGEUP);
         ObscuredPrefs.SetBool(SAVEDUSEDONEMORE, GameManager.Instance.isUsedOneMore);
+        // The coins gained so far count now, as SaveScore counts only those gained after this save.
+        TotalCoin += Mathf.Max(0, Coin - ObscuredPrefs.GetInt(COIN));
+        ObscuredPrefs.SetInt(TOTALGETCOIN, TotalCoin);
+        SocialPlatformManager.Instance.TotalGetCoinCheck();
         ObscuredPrefs.SetInt(COIN, Coin);
         ObscuredPrefs.Save();
     }
@@ -387,15 +395,17 @@ public class PlayerInfo : MonoBehaviour
     {
         float totalTime = 0;
         float duration = 1;
-        int nowCoin = Coin;
+        int nowCoin = 0;    // the part of the reward added so far, so coins gained meanwhile stay
 
-        int targetCoin = Coin + coin;
+        int targetCoin = coin;
 
         while (true)
         {
             totalTime += Time.unscaledDeltaTime;
             float ratio = Mathf.Clamp01(totalTime / duration);
-            Coin = (int)Mathf.Lerp(nowCoin, targetCoin, ratio);
+            int addCoin = (int)Mathf.Lerp(0, targetCoin, ratio) - nowCoin;
+            Coin += addCoin;
+            nowCoin += addCoin;
             if (ratio >= 1)
             {
                 ObscuredPrefs.SetInt(COIN, Coin);

@@ -57,13 +57,17 @@ public class SkeletonShield : EnemySkill
 
                 yield return new WaitForSeconds(skillDestroyTime - 0.3f);
 
-                if (shield != null)
+                // A shield broken by its hits has already ended the skill.
+                if (obj != null)
                 {
-                    shield.DestroyThisObject();
-                }
+                    if (shield != null)
+                    {
+                        shield.DestroyThisObject();
+                    }
 
-                enemyType.SkillOverReCoolTime();
-                enemyType.enemy.hitBeforeAction = null;
+                    enemyType.SkillOverReCoolTime();
+                    enemyType.enemy.hitBeforeAction = null;
+                }
             }
         }
     }

@@ -25,7 +25,7 @@ public class SkeletonShieldSkill : MonoBehaviour
         enemyType.enemy.modelTrans.DOShakePosition(0.2f, 0.15f, 30)
             .OnComplete(() =>
             {
-                transform.localPosition = Vector3.zero;
+                enemyType.enemy.modelTrans.localPosition = Vector3.zero;
             });
 
         switch (UnityEngine.Random.Range(0, 6))

@@ -56,7 +56,7 @@ public class SkillBabarian : Skill
                 Enemy enemy = col.GetComponentInParent<Enemy>();
                 if (enemy != null)
                 {
-                    enemy.HurtDamagePercent(0.2f);
+                    enemy.HurtDamagePercent(damageRatio);
                 }
             }
 
@@ -94,6 +94,10 @@ public class SkillBabarian : Skill
             {
                 Back();
             } );
+        }
+        else
+        {
+            Back();
         }
 
         if (whirlwindObj)
@@ -175,6 +179,7 @@ public class SkillBabarian : Skill
 
         if (prevParent != null)
         {
+            transform.DOKill();
             transform.position = new Vector3(0,-7,0);
             transform.rotation = Quaternion.identity;
             int characterCount = GameManager.Instance.characterBarGroup.characterList.Count;

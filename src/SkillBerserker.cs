@@ -45,17 +45,24 @@ public class SkillBerserker : Skill
                 Invoke( "Back", 0.15f );
             });
         }
+        else
+        {
+            StartCoroutine(BackCorou());
+        }
     }
 
     private void Back ()
     {
         Debug.Log( "Back() Call!" );
 
-        ParticleManager.Instance.ParticlePlay( "HitBerserker",
-                EnemyManager.Instance.bossEnemy.transform.position,
-                Quaternion.identity, 0.75f);
+        if (EnemyManager.Instance.bossEnemy != null)
+        {
+            ParticleManager.Instance.ParticlePlay( "HitBerserker",
+                    EnemyManager.Instance.bossEnemy.transform.position,
+                    Quaternion.identity, 0.75f);
 
-        EnemyManager.Instance.bossEnemy.enemyHealth.GivePercentDamage( 0.4f );
+            EnemyManager.Instance.bossEnemy.enemyHealth.GivePercentDamage( damageRatio );
+        }
 
         StartCoroutine(BackCorou());
     }
@@ -81,6 +88,9 @@ public class SkillBerserker : Skill
 
     public override void StopSkill()
     {
+        StopAllCoroutines();
+        CancelInvoke("Back");
+
         if (prevParent != null)
         {
             transform.SetParent(prevParent, true);
@@ -88,6 +98,7 @@ public class SkillBerserker : Skill
 
         if (prevLocalPos != Vector3.one)
         {
+            transform.DOKill();
             transform.DOLocalMove(prevLocalPos, 0.3f).SetEase(Ease.OutQuart);
             prevLocalPos = Vector3.one;
         }

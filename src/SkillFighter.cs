@@ -54,7 +54,7 @@ public class SkillFighter : Skill
             Instantiate(fighterSkillSrc, EnemyManager.Instance.bossEnemy.transform.position + randomPos, Quaternion.identity);
         }
 
-        EnemyManager.Instance.bossEnemy.HurtDamagePercent(0.07f);
+        EnemyManager.Instance.bossEnemy.HurtDamagePercent(damage);
     }
 
     private IEnumerator SkillCoroutine()

@@ -17,7 +17,7 @@ public class SkillHeal : Skill
     public override IEnumerator SkillFire()
     {
         yield return new WaitForSecondsRealtime(1.41f);
-        GameManager.Instance.characterBarGroup.HealMyCharacter(0.33f);
+        GameManager.Instance.characterBarGroup.HealMyCharacter(healAmount);
     }
 
     public override void StopSkill()

@@ -23,7 +23,7 @@ public class SkillJoker : Skill
     }
     public override IEnumerator SkillFire()
     {
-        StartCoroutine(skills[usingSkillNum].SkillFire());
+        skills[usingSkillNum].StartCoroutine(skills[usingSkillNum].SkillFire());
         yield return null;
     }
 }

@@ -128,7 +128,7 @@ public class SkillNecroFoot : Skill
 
     IEnumerator CircleColliderRadius()
     {
-        float radius = circleCollider2D.radius;
+        float radius = circleCollider2D ? circleCollider2D.radius : 0f;
 
         float targetRadius = 1.8f;
 

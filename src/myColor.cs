@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static class myColor
 {
-    const float multiple = 0.0039f;
+    const float multiple = 1f / 255f;
 
     public static Color GetColor(int r, int g, int b, int a = 255)
     {

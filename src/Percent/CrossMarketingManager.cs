@@ -30,7 +30,8 @@ namespace Percent
 		[HideInInspector]
 		public UnityAction onLoadDataFail = null;
         
-		private int id = 0;
+		[SerializeField]
+		private int id = -1;
 		private int levelOfCallShow = -1;
 		private int currentLevel = -2;
 		private int cacheFrameRate = 60;
@@ -146,7 +147,7 @@ namespace Percent
 				viewManager.enableNonCrossMarketingUI();
 			}
 
-			Destroy(transform.parent.gameObject, 2f);
+			Destroy(transform.root.gameObject, 2f);
 		}
 
 		public void onMainImageClick()
@@ -210,7 +211,7 @@ namespace Percent
 				instance = this;
 
 			Logger.isDebugMode = debug;
-			DontDestroyOnLoad(transform.parent.gameObject);
+			DontDestroyOnLoad(transform.root.gameObject);
 
 			animManager = GetComponentInChildren<AnimationManager>();
 
@@ -297,7 +298,7 @@ namespace Percent
 
 		private void OnDestroy()
 		{
-			if(animationMode)
+			if(animationMode && isShowing)
 				Application.targetFrameRate = cacheFrameRate;
 
 			if (onDestroy != null)

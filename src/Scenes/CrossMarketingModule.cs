@@ -1,7 +1,8 @@
 // Builds the cross-marketing module's objects, as its prefab in the menu scene holds them: a canvas parent, the
 // CrossMarketingManager with its ViewManager (the promotion's RawImages, transparent until shown; the main and sub
 // images and the close button are buttons) and its AnimationManager (a fade-in and a fade-out ColorTween per image).
-// The ViewManager wakes only once its images are set, and the manager is added last, once its children are there.
+// The ViewManager wakes only once its images are set, and the manager is added last, once its children are there, and
+// wakes with the game's cross-marketing id (0) set.
 using System.Collections.Generic;
 using Percent;
 using UnityEngine;
@@ -30,7 +31,9 @@ public static class CrossMarketingModule
         anim.showTweens = show.ToArray();
         anim.hideTweens = hide.ToArray();
 
-        CrossMarketingManager manager = root.AddComponent<CrossMarketingManager>();
+        root.SetActive(false);
+        CrossMarketingManager manager = SceneKit.Set(root.AddComponent<CrossMarketingManager>(), "id", 0);
+        root.SetActive(true);
         OnClick(view.main, manager.onMainImageClick);
         OnClick(view.sub[0], manager.onFirstSubImageClick);
         OnClick(view.sub[1], manager.onSecondSubImageClick);

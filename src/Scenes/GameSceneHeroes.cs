@@ -1,5 +1,5 @@
-// The game scene's hero prefabs: one per CHARACTERTYPE, each with the skill scripts its type names, and the
-// effect prefabs those skills spawn.
+// The game scene's hero prefabs: one per CHARACTERTYPE, each with the skill scripts its type names (and the amounts
+// they deal or heal), and the effect prefabs those skills spawn.
 using System;
 using EZObjectPools;
 using UnityEngine;
@@ -65,6 +65,7 @@ public static class GameSceneHeroes
 
         go = spawn.berserkerSrc = Hero(CHARACTERTYPE.BERSERKER, SKILLTYPE.PHYSICS, typeof(SkillBerserker), typeof(SkillBerserkerBlood));
         Two(go, go.GetComponent<SkillBerserkerBlood>());
+        go.GetComponent<SkillBerserker>().damageRatio = 0.4f;
         go = spawn.necroSrc = Hero(CHARACTERTYPE.NECRO, SKILLTYPE.MAGIC, typeof(SkillNecroWall), typeof(SkillNecroFoot));
         Two(go, go.GetComponent<SkillNecroFoot>());
         GameObject wall = Obj("BoneWall", root, typeof(BoxCollider2D));
@@ -98,7 +99,9 @@ public static class GameSceneHeroes
         foreach (Type t in skills) go.AddComponent(t);
 
         SkillFighter f = go.GetComponent<SkillFighter>();
-        if (f) f.fighterSkillSrc = fighterFx;
+        if (f) { f.fighterSkillSrc = fighterFx; f.damage = 0.07f; }
+        SkillHeal heal = go.GetComponent<SkillHeal>();
+        if (heal) heal.healAmount = 0.33f;
         SkillGrimReaper g = go.GetComponent<SkillGrimReaper>();
         if (g) g.grimReaperSkillEffect = reaperFx;
         SkillNecroFoot n = go.GetComponent<SkillNecroFoot>();

@@ -189,6 +189,7 @@ public class EndOfRunTests
             Assert.Contains("[social] leaderboard " + SocialPlatformManager.HIGH_SCORE_LEADER_BOARD + ": 6", boards);
             Assert.Contains("[social] achievement YOUR_ACHIEVEMENT_ID_STAGE_5: 100", boards);
             Assert.False(PlayerInfo.Instance.haveSavedFile);
+            Assert.True(PlayerInfo.Instance.TotalCoin >= PlayerInfo.Instance.Coin - 111);   // stage 1's coins are counted
 
             // A new run lost, and No on the popup ends it; the high score stays. One interstitial in five game overs.
             for (int i = 0; i < 4; i++)

@@ -82,6 +82,10 @@ public class SkillMonsterTests
                 gm.characterBarGroup.RemoveCharacter(hero);
                 h.Run("wait 2");
             }
+
+            // The druid's smoke went with him; the shared effect still plays for others.
+            ParticleManager.Instance.ParticleBurst("Smoke", 20, Vector3.zero, Quaternion.identity);
+            Assert.True(Any<ParticleSystem>(p => p.name.StartsWith("Smoke")));
         }
     }
 
@@ -119,7 +123,7 @@ public class SkillMonsterTests
     {
         { typeof(SlimeFire), e => Any<SlimeMucusBall>() }, { typeof(SlimeRadialFire), e => Any<SlimeMucusBall>() },
         { typeof(SlimeSpawnMini), e => Any<EnemySlime_mini>() }, { typeof(SlimeSpawnHpMucus), e => Any<SlimeHpMucus>() },
-        { typeof(GolemRadialFire), e => Any<GolemRockBall>() }, { typeof(GolemShockWave), e => Any<ParticleCollision>() },
+        { typeof(GolemRadialFire), e => Count<GolemRockBall>() == 3 }, { typeof(GolemShockWave), e => Any<ParticleCollision>() },
         { typeof(GolemCharge), e => Any<EnemyCharge>() }, { typeof(GolemDefence), e => Any<GolemDefenceSkill>() },
         { typeof(MimicCharge), e => Any<EnemyCharge>() }, { typeof(MimicInvincible), e => e.isInvincible },
         { typeof(MimicJunkOpen), e => Any<MimicJunkSpawner>() }, { typeof(MimicAlterEgo), e => Any<MimicAlterEgoObject>() },

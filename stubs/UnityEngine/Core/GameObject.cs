@@ -84,7 +84,8 @@ namespace UnityEngine
             Cloner.InitSerialized(c);
             m_Components.Add(c);
             PlayerLoop.RegisterComponent(c);
-            if (activeInHierarchy && !PlayerLoop.IsLoadingScene) Lifecycle.ActivateComponent(c);
+            // While a scene is built nothing wakes, but on an object already woken (an Awake adding a component) it wakes at once.
+            if (activeInHierarchy && (!PlayerLoop.IsLoadingScene || m_Components.Exists(x => x is Behaviour b && b.m_Awoken))) Lifecycle.ActivateComponent(c);
             return c;
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
