@@ -9,63 +9,63 @@ public class StageClearPopup : MonoBehaviour
 {
 	private void Awake()
 	{
-		this.cardTypeList = new List<CARDTYPE>();
+		cardTypeList = new List<CARDTYPE>();
 	}
 
 	private void OnEnable()
 	{
-		this.cardTypeList.Clear();
-		this.cardTrans01.anchoredPosition3D = new Vector3(-1200f, 0f, 0f);
-		this.cardTrans02.anchoredPosition3D = new Vector3(-1580f, 0f, 0f);
-		this.cardTrans03.anchoredPosition3D = new Vector3(-1960f, 0f, 0f);
-		this.bannerTrans.anchoredPosition3D = new Vector3(0f, 1400f, 0f);
-		base.StartCoroutine(this.OnEnableNextFrame());
-		this.backImage.color = new Color(0f, 0f, 0f, 0f);
-		int num = 0;
-		CARDTYPE item;
+		cardTypeList.Clear();
+		cardTrans01.anchoredPosition3D = new Vector3(-1200f, 0f, 0f);
+		cardTrans02.anchoredPosition3D = new Vector3(-1580f, 0f, 0f);
+		cardTrans03.anchoredPosition3D = new Vector3(-1960f, 0f, 0f);
+		bannerTrans.anchoredPosition3D = new Vector3(0f, 1400f, 0f);
+		StartCoroutine(OnEnableNextFrame());
+		backImage.color = new Color(0f, 0f, 0f, 0f);
+		int count = 0;
+		CARDTYPE cardType;
 		if ((int)GameManager.Instance.SCORE <= 6)
 		{
-			while (num < 3)
+			while (count < 3)
 			{
-				item = (CARDTYPE)UnityEngine.Random.Range(0, 5);
-				if (!this.cardTypeList.Contains(item))
+				cardType = (CARDTYPE)UnityEngine.Random.Range(0, 5);
+				if (!cardTypeList.Contains(cardType))
 				{
-					this.cardTypeList.Add(item);
-					num++;
+					cardTypeList.Add(cardType);
+					count++;
 				}
 			}
 		}
 		else
 		{
-			float num2 = UnityEngine.Random.Range(0f, 100f);
-			if (num2 <= 15f)
+			float chance = UnityEngine.Random.Range(0f, 100f);
+			if (chance <= 15f)
 			{
-				while (num < 3)
+				while (count < 3)
 				{
-					item = (CARDTYPE)UnityEngine.Random.Range(0, 4);
-					if (!this.cardTypeList.Contains(item))
+					cardType = (CARDTYPE)UnityEngine.Random.Range(0, 4);
+					if (!cardTypeList.Contains(cardType))
 					{
-						this.cardTypeList.Add(item);
-						num++;
+						cardTypeList.Add(cardType);
+						count++;
 					}
 				}
 			}
 			else
 			{
-				while (num < 3)
+				while (count < 3)
 				{
-					item = (CARDTYPE)UnityEngine.Random.Range(0, 5);
-					if (!this.cardTypeList.Contains(item))
+					cardType = (CARDTYPE)UnityEngine.Random.Range(0, 5);
+					if (!cardTypeList.Contains(cardType))
 					{
-						this.cardTypeList.Add(item);
-						num++;
+						cardTypeList.Add(cardType);
+						count++;
 					}
 				}
 			}
 		}
-		this.card01.SetCard(this.cardTypeList[0]);
-		this.card02.SetCard(this.cardTypeList[1]);
-		this.card03.SetCard(this.cardTypeList[2]);
+		card01.SetCard(cardTypeList[0]);
+		card02.SetCard(cardTypeList[1]);
+		card03.SetCard(cardTypeList[2]);
 	}
 
 	private IEnumerator OnEnableNextFrame()
@@ -74,19 +74,19 @@ public class StageClearPopup : MonoBehaviour
 		yield return null;
 		float backOnDelay = 0.2f;
 		float bannerDelay = 0.3f;
-		ShortcutExtensions46.DOColor(this.backImage, new Color(0f, 0f, 0f, 0.56f), backOnDelay).SetUpdate(true);
-		ShortcutExtensions46.DOAnchorPosY(this.bannerTrans, 660f, bannerDelay, false).SetUpdate(true).SetEase(Ease.OutBack);
-		ShortcutExtensions46.DOAnchorPosX(this.cardTrans01, 380f, 0.3f, false).SetUpdate(true).SetEase(Ease.OutCubic).SetDelay(backOnDelay + bannerDelay).OnComplete(delegate()
+		backImage.DOColor(new Color(0f, 0f, 0f, 0.56f), backOnDelay).SetUpdate(true);
+		bannerTrans.DOAnchorPosY(660f, bannerDelay).SetUpdate(true).SetEase(Ease.OutBack);
+		cardTrans01.DOAnchorPosX(380f, 0.3f).SetUpdate(true).SetEase(Ease.OutCubic).SetDelay(backOnDelay + bannerDelay).OnComplete(() =>
 		{
-			this.TurnCard(this.card01);
+			TurnCard(card01);
 		});
-		ShortcutExtensions46.DOAnchorPosX(this.cardTrans02, 0f, 0.3f, false).SetUpdate(true).SetEase(Ease.OutCubic).SetDelay(0.15f + backOnDelay + bannerDelay).OnComplete(delegate()
+		cardTrans02.DOAnchorPosX(0f, 0.3f).SetUpdate(true).SetEase(Ease.OutCubic).SetDelay(0.15f + backOnDelay + bannerDelay).OnComplete(() =>
 		{
-			this.TurnCard(this.card02);
+			TurnCard(card02);
 		});
-		ShortcutExtensions46.DOAnchorPosX(this.cardTrans03, -380f, 0.3f, false).SetUpdate(true).SetEase(Ease.OutCubic).SetDelay(0.3f + backOnDelay + bannerDelay).OnComplete(delegate()
+		cardTrans03.DOAnchorPosX(-380f, 0.3f).SetUpdate(true).SetEase(Ease.OutCubic).SetDelay(0.3f + backOnDelay + bannerDelay).OnComplete(() =>
 		{
-			this.TurnCard(this.card03);
+			TurnCard(card03);
 		});
 	}
 
@@ -100,57 +100,56 @@ public class StageClearPopup : MonoBehaviour
 
 	public void SelectedCard(Card card)
 	{
-		this.card01.cardButton.enabled = false;
-		this.card02.cardButton.enabled = false;
-		this.card03.cardButton.enabled = false;
-		if (card != this.card01)
+		card01.cardButton.enabled = false;
+		card02.cardButton.enabled = false;
+		card03.cardButton.enabled = false;
+		if (card != card01)
 		{
-			ShortcutExtensions.DOScale(this.card01.transform, 0.8f, 0.3f).SetUpdate(true).SetDelay(0.4f);
-			ShortcutExtensions46.DOColor(this.card01.myImage, new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
-			ShortcutExtensions46.DOColor(this.card01.myMaskImage, new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
-			ShortcutExtensions46.DOColor(this.card01.insideImage, new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
-			ShortcutExtensions46.DOColor(this.card01.cardText, myColor.GetColor(214, 171, 87, 0), 0.2f).SetUpdate(true).SetDelay(0.6f);
-			ShortcutExtensions46.DOColor(this.card01.emblumImg, myColor.GetColor(214, 171, 87, 0), 0.2f).SetUpdate(true).SetDelay(0.6f);
+			card01.transform.DOScale(0.8f, 0.3f).SetUpdate(true).SetDelay(0.4f);
+			card01.myImage.DOColor(new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
+			card01.myMaskImage.DOColor(new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
+			card01.insideImage.DOColor(new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
+			card01.cardText.DOColor(myColor.GetColor(214, 171, 87, 0), 0.2f).SetUpdate(true).SetDelay(0.6f);
+			card01.emblumImg.DOColor(myColor.GetColor(214, 171, 87, 0), 0.2f).SetUpdate(true).SetDelay(0.6f);
 		}
-		if (card != this.card02)
+		if (card != card02)
 		{
-			ShortcutExtensions.DOScale(this.card02.transform, 0.8f, 0.3f).SetUpdate(true).SetDelay(0.4f);
-			ShortcutExtensions46.DOColor(this.card02.myImage, new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
-			ShortcutExtensions46.DOColor(this.card02.myMaskImage, new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
-			ShortcutExtensions46.DOColor(this.card02.insideImage, new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
-			ShortcutExtensions46.DOColor(this.card02.cardText, myColor.GetColor(214, 171, 87, 0), 0.2f).SetUpdate(true).SetDelay(0.6f);
-			ShortcutExtensions46.DOColor(this.card02.emblumImg, myColor.GetColor(214, 171, 87, 0), 0.2f).SetUpdate(true).SetDelay(0.6f);
+			card02.transform.DOScale(0.8f, 0.3f).SetUpdate(true).SetDelay(0.4f);
+			card02.myImage.DOColor(new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
+			card02.myMaskImage.DOColor(new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
+			card02.insideImage.DOColor(new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
+			card02.cardText.DOColor(myColor.GetColor(214, 171, 87, 0), 0.2f).SetUpdate(true).SetDelay(0.6f);
+			card02.emblumImg.DOColor(myColor.GetColor(214, 171, 87, 0), 0.2f).SetUpdate(true).SetDelay(0.6f);
 		}
-		if (card != this.card03)
+		if (card != card03)
 		{
-			ShortcutExtensions.DOScale(this.card03.transform, 0.8f, 0.3f).SetUpdate(true).SetDelay(0.4f);
-			ShortcutExtensions46.DOColor(this.card03.myImage, new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
-			ShortcutExtensions46.DOColor(this.card03.myMaskImage, new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
-			ShortcutExtensions46.DOColor(this.card03.insideImage, new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
-			ShortcutExtensions46.DOColor(this.card03.cardText, myColor.GetColor(214, 171, 87, 0), 0.2f).SetUpdate(true).SetDelay(0.6f);
-			ShortcutExtensions46.DOColor(this.card03.emblumImg, myColor.GetColor(214, 171, 87, 0), 0.2f).SetUpdate(true).SetDelay(0.6f);
+			card03.transform.DOScale(0.8f, 0.3f).SetUpdate(true).SetDelay(0.4f);
+			card03.myImage.DOColor(new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
+			card03.myMaskImage.DOColor(new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
+			card03.insideImage.DOColor(new Color(1f, 1f, 1f, 0f), 0.2f).SetUpdate(true).SetDelay(0.6f);
+			card03.cardText.DOColor(myColor.GetColor(214, 171, 87, 0), 0.2f).SetUpdate(true).SetDelay(0.6f);
+			card03.emblumImg.DOColor(myColor.GetColor(214, 171, 87, 0), 0.2f).SetUpdate(true).SetDelay(0.6f);
 		}
-		ShortcutExtensions46.DOAnchorPosY(this.bannerTrans, 1400f, 0.3f, false).SetUpdate(true).SetDelay(0.8f);
-		ShortcutExtensions46.DOColor(this.backImage, new Color(0f, 0f, 0f, 0f), 0.2f).SetUpdate(true).SetDelay(1f);
-		this.selectedCard = card;
-		base.StartCoroutine(this.SelectedCardCoroutine());
+		bannerTrans.DOAnchorPosY(1400f, 0.3f).SetUpdate(true).SetDelay(0.8f);
+		backImage.DOColor(new Color(0f, 0f, 0f, 0f), 0.2f).SetUpdate(true).SetDelay(1f);
+		selectedCard = card;
+		StartCoroutine(SelectedCardCoroutine());
 		UIManager.Instance.TouchBlockOn();
 	}
 
 	private IEnumerator SelectedCardCoroutine()
 	{
 		yield return new WaitForSecondsRealtime(0.8f);
-		this.selectedCard.CardAbility();
+		selectedCard.CardAbility();
 		yield return new WaitForSecondsRealtime(0.2f);
 		Time.timeScale = 1f;
 		UIManager.Instance.ForMoveUIOff();
-		this.selectedCard.CardAbility2();
-		if (this.selectedCard.cardType != CARDTYPE.HERO)
+		selectedCard.CardAbility2();
+		if (selectedCard.cardType != CARDTYPE.HERO)
 		{
 			GameManager.Instance.MoveStageStart();
 		}
-		base.gameObject.SetActive(false);
-		yield break;
+		gameObject.SetActive(false);
 	}
 
 	public Image backImage;
