@@ -263,7 +263,7 @@ public class BallTests
         }
     }
 
-    // A rule a hero's skill adds beyond its first hit (G4 fires every skill): the thief's poison blade, flying by physics,
+    // A rule a hero's skill adds beyond its first hit (SkillMonsterTests fires every skill): the thief's poison blade, flying by physics,
     // keeps hurting the monster for its duration.
     [Fact]
     public void ThiefBlade_PoisonsTheMonsterForItsDuration()

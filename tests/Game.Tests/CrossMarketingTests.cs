@@ -1,4 +1,4 @@
-// Cross-promotion (M7): the module's real classes against the server replacement on a free loopback port.
+// Cross-promotion: the module's real classes against the server replacement on a free loopback port.
 using System;
 using System.IO;
 using System.Reflection;
@@ -33,7 +33,7 @@ public class CrossMarketingTests : IDisposable
     }
 
     [Fact]
-    public void M7_CrossPromotion_ShownClickedReportedClosed()
+    public void CrossPromotion_ShownClickedReportedClosed()
     {
         using (var h = new Harness(m_Server.Host))
         {

@@ -1,4 +1,4 @@
-// The end of a stage and of a run, jobs G6, G7, G8 and G10, each played from the start as a player would: the hero
+// The end of a stage and of a run, each played from the start as a player would: the hero
 // chosen on the menu, the stage played or its monster felled, the cards, the hero card, the one-more popup and the
 // score screen, through the game scene's builder and the player loop.
 using System;
@@ -29,7 +29,7 @@ public class EndOfRunTests
         WaitFor(h, () => Shown("stageClearObj"));
     }
 
-    // The launch of every ball, then a blow that fells the stage's monster (the play itself is G3's); the cards come up.
+    // The launch of every ball, then a blow that fells the stage's monster (the play itself is RunTests'); the cards come up.
     static Card[] ClearStage(Harness h)
     {
         h.Run("drag ballShootTouch 0 -300", "wait " + (0.12f * GameManager.Instance.BALLCOUNT + 0.1f).ToString(CultureInfo.InvariantCulture));
@@ -61,7 +61,7 @@ public class EndOfRunTests
     static int[] Stats(GameManager gm) { return new int[] { gm.BALLCOUNT, gm.BALLDAMAGEUP, gm.MAGICDAMAGEUP, gm.PHYSICSDAMAGEUP }; }
 
     [Fact]
-    public void G6_StageClear_CardsTheirEffectsTheMarchAndTheSave()
+    public void StageClear_CardsTheirEffectsTheMarchAndTheSave()
     {
         using (Harness h = NewRun())
         {
@@ -111,7 +111,7 @@ public class EndOfRunTests
     }
 
     [Fact]
-    public void G7_HeroCard_JoinsUpToThreeThenReplacesOrKeeps()
+    public void HeroCard_JoinsUpToThreeThenReplacesOrKeeps()
     {
         using (Harness h = NewRun())
         {
@@ -158,7 +158,7 @@ public class EndOfRunTests
     }
 
     [Fact]
-    public void G8_GameOver_OneMoreYesContinuesNoEndsRunScoreKeptAndReported()
+    public void GameOver_OneMoreYesContinuesNoEndsRunScoreKeptAndReported()
     {
         using (Harness h = NewRun())
         {
@@ -216,7 +216,7 @@ public class EndOfRunTests
     }
 
     [Fact]
-    public void G10_ScoreScreen_BoardsShareCoinAdSoundMusicHome()
+    public void ScoreScreen_BoardsShareCoinAdSoundMusicHome()
     {
         using (Harness h = NewRun())
         {

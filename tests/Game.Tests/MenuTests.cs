@@ -1,4 +1,4 @@
-// The menu scene's jobs (M1-M6, M8), each played from the start as a player would, through the scene builder.
+// The menu scene, each part played from the start as a player would, through the scene builder.
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
@@ -14,7 +14,7 @@ public class MenuTests
     static float OffCentre() { return Harness.Find("textImage").transform.parent.position.x - Harness.Find("centerPos").transform.position.x; }
 
     [Fact]
-    public void M1_Launch_MenuMusicSavedRunAndRatePopup()
+    public void Launch_MenuMusicSavedRunAndRatePopup()
     {
         using (var h = new Harness())
         {
@@ -37,7 +37,7 @@ public class MenuTests
 
             Assert.Empty(PlayerLoop.Errors);
 
-            // A saved run resumes into the game scene (what it plays there is G11's job).
+            // A saved run resumes into the game scene (what it plays there is RunTests').
             ObscuredPrefs.SetBool("haveSavedFile", true);
             h.Restart();
             h.Run("wait 0.1");
@@ -46,7 +46,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M2_Settings_BoxOpensAndClosesSoundAndMusicKept()
+    public void Settings_BoxOpensAndClosesSoundAndMusicKept()
     {
         using (var h = new Harness().Start())
         {
@@ -72,7 +72,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M3_HeroCards_BrowseInfoSkinBackAndSelect()
+    public void HeroCards_BrowseInfoSkinBackAndSelect()
     {
         using (var h = new Harness().Start())
         {
@@ -122,7 +122,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M4_BuyHeroWithCoins_InBuyingOrder()
+    public void BuyHeroWithCoins_InBuyingOrder()
     {
         using (var h = new Harness())
         {
@@ -153,7 +153,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M5_InAppPurchaseAndRestore_DeclinedGrantNothing()
+    public void InAppPurchaseAndRestore_DeclinedGrantNothing()
     {
         using (var h = new Harness().Start())
         {
@@ -172,7 +172,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M6_BackKey_QuitDialogAndBackFromCards()
+    public void BackKey_QuitDialogAndBackFromCards()
     {
         using (var h = new Harness().Start())
         {
@@ -189,7 +189,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M8_FacebookAndRateButtons_OpenTheirAddresses()
+    public void FacebookAndRateButtons_OpenTheirAddresses()
     {
         using (var h = new Harness().Start())
         {

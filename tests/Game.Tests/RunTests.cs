@@ -1,6 +1,6 @@
-// The run's jobs G1, G2, G3, G9 and G11, each played from the start as a player would: the hero chosen on the menu's
-// cards, then touches, drags, the back key and waits, through the game scene's builder and the player loop; and the
-// rules of the brick kinds.
+// A new run, aiming, play, pause and a saved run, each played from the start as a player would: the hero chosen on
+// the menu's cards, then touches, drags, the back key and waits, through the game scene's builder and the player loop;
+// and the rules of the brick kinds.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,7 +15,7 @@ using static Player;
 public class RunTests
 {
     [Fact]
-    public void G1_NewRun_HeroBricksMonsterTextsAndTutorial()
+    public void NewRun_HeroBricksMonsterTextsAndTutorial()
     {
         using (Harness h = NewRun(browse: "drag touchCheck -390 0", keepTutorial: true))
         {
@@ -46,7 +46,7 @@ public class RunTests
     }
 
     [Fact]
-    public void G2_AimAndLaunch_AimLineThenBallsOneByOne()
+    public void AimAndLaunch_AimLineThenBallsOneByOne()
     {
         using (Harness h = NewRun())
         {
@@ -77,7 +77,7 @@ public class RunTests
     }
 
     [Fact]
-    public void G3_Play_BarBallBricksMonsterDamageAndCoins()
+    public void Play_BarBallBricksMonsterDamageAndCoins()
     {
         using (Harness h = NewRun())
         {
@@ -106,7 +106,7 @@ public class RunTests
     }
 
     [Fact]
-    public void G9_PauseAndResumeByButtonOrBackKey_ThenHome()
+    public void PauseAndResumeByButtonOrBackKey_ThenHome()
     {
         using (Harness h = NewRun())
         {
@@ -136,7 +136,7 @@ public class RunTests
     }
 
     [Fact]
-    public void G11_RunSavedAtAStage_ResumesAfterRestart()
+    public void RunSavedAtAStage_ResumesAfterRestart()
     {
         using (Harness h = NewRun())
         {

@@ -1,4 +1,4 @@
-// The run's jobs G4 (hero skills) and G5 (monsters), played from the start: the hero chosen on the menu's cards, a
+// The heroes' skills and the monsters, played from the start: the hero chosen on the menu's cards, a
 // launch, then the heroes' skills and the monsters' skills through the game scene's builder and the player loop.
 using System;
 using System.Collections.Generic;
@@ -15,7 +15,7 @@ public class SkillMonsterTests
     static int Count<T>() { return Object.FindObjectsOfType(typeof(T)).Length; }
 
     [Fact]
-    public void G4_HeroSkills_ChargeSwipeTapCutSceneEffect_EveryHero()
+    public void HeroSkills_ChargeSwipeTapCutSceneEffect_EveryHero()
     {
         using (Harness h = NewRun())
         {
@@ -135,7 +135,7 @@ public class SkillMonsterTests
     };
 
     [Fact]
-    public void G5_Monsters_EachKindMovesCastsHurtsStuns_HeroDiesLeavesBar_KillEndsStage()
+    public void Monsters_EachKindMovesCastsHurtsStuns_HeroDiesLeavesBar_KillEndsStage()
     {
         using (Harness h = NewRun())
         {
