@@ -189,7 +189,6 @@ public class ADSManager : MonoBehaviour
 
     void VideoAvailabilityChangedEvent(bool available)
     {
-        bool result = available;
     }
 
     void VideoStartEvent()

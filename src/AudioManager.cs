@@ -168,8 +168,7 @@ public class AudioManager : MonoBehaviour
             AudioClip clip = Resources.Load<AudioClip>("Sound/BGM/" + name);
             if (clip != null)
             {
-                Audio audio;
-                audio = new Audio();
+                Audio audio = new Audio();
                 audio.clip = clip;
                 audio.volume = volume;
                 bgmMap.Add(name, audio);
@@ -190,8 +189,7 @@ public class AudioManager : MonoBehaviour
             AudioClip clip = Resources.Load<AudioClip>("Sound/SFX/" + name);
             if (clip != null)
             {
-                Audio audio;
-                audio = new Audio();
+                Audio audio = new Audio();
                 audio.clip = clip;
                 audio.volume = volume;
                 audio.priority = priority;

@@ -87,7 +87,7 @@ public class BlinkColorSprite : MonoBehaviour
                 visibleOn = !visibleOn;
                 yield return wait;
             }
-            yield return null; ;
+            yield return null;
         }
     }
 }

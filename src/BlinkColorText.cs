@@ -118,7 +118,7 @@ public class BlinkColorText : MonoBehaviour
                 visibleOn = !visibleOn;
                 yield return wait;
             }
-            yield return null; ;
+            yield return null;
         }
     }
 }

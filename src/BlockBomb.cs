@@ -11,8 +11,7 @@ public class BlockBomb : Block
 
         if(explosionSrc)
         {
-            GameObject explosion;
-            explosion = Instantiate(explosionSrc, this.transform.position + new Vector3(0, 0.25f, 0), Quaternion.Euler(-90, 0, 0));
+            Instantiate(explosionSrc, this.transform.position + new Vector3(0, 0.25f, 0), Quaternion.Euler(-90, 0, 0));
         }
     }
 

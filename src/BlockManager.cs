@@ -40,7 +40,6 @@ public class BlockManager : MonoBehaviour {
         spawnBlockList = new List<GameObject>();
         WIDTH = Mathf.Abs(startPosX - endPosX) / (horizontalCount - 1);
 
-        List<BlockLine> list = blockStageList[0].BlockLineList;
         nowBlockTypeList = new BlockType[blockStageList[0].BlockLineList.Count, blockStageList[0].BlockLineList[0].Slotlist.Count];
     }
 
@@ -131,8 +130,7 @@ public class BlockManager : MonoBehaviour {
     }
 
     public Vector3 GetPositionTile(int x, int y) {
-        Vector3 pos = new Vector3(startPosX + x * WIDTH, startPosY - y * height * 0.8f, 0f);
-        return pos;
+        return new Vector3(startPosX + x * WIDTH, startPosY - y * height * 0.8f, 0f);
     }
 
     public bool CheckTileIsHave(int x, int y) {

@@ -20,7 +20,6 @@ public class CharacterBarPositionLimit : MonoBehaviour
     {
         yield return null;
         Camera mainCamera = Camera.main;
-        WaitForEndOfFrame wait = new WaitForEndOfFrame();
 
         while (true)
         {

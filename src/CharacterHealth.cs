@@ -80,7 +80,6 @@ public class CharacterHealth : MonoBehaviour
         while (true)
         {
             totalTime += Time.deltaTime;
-            float ratio = Mathf.Clamp01(totalTime / intervalTime);
             myHealth += magnification * Time.deltaTime * healAmount;
             myHealth = Mathf.Min(myHealth, myMaxHealth);
             if (totalTime >= intervalTime)
@@ -89,7 +88,6 @@ public class CharacterHealth : MonoBehaviour
             }
             yield return null;
         }
-        yield break;
     }
 
     public void SetHp(float ratio)

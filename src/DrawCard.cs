@@ -29,7 +29,7 @@ public class DrawCard : MonoBehaviour
     /// unassigned.
     /// </summary>
     [SerializeField]
-    [HeaderAttribute("CharacterType")]
+    [Header("CharacterType")]
     private Sprite archerCard;
     [SerializeField] private Sprite babarianCard;
     [SerializeField] private Sprite berserkerCard;

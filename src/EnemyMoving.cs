@@ -109,9 +109,6 @@ public class EnemyMoving : MonoBehaviour {
             }
         }
 
-        Vector3 newPos = transform.position;
-
-        transform.position = newPos;
         targetPosition = transform.position + nextPlus;
 
         if (isMoveHorizontal) {

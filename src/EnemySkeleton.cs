@@ -1,8 +1,3 @@
-#region System
-
-
-#endregion
-
 public class EnemySkeleton : EnemyType
 {
 }

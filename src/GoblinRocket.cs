@@ -33,7 +33,7 @@ public class GoblinRocket : EnemySkill
             if (bagObjTrans != null)
             {
                 GameObject rocketObj;
-                ObjectPoolManager.TryGetNextObject("GoblinRocket",bagObjTrans.transform.position,
+                ObjectPoolManager.TryGetNextObject("GoblinRocket",bagObjTrans.position,
                     Quaternion.identity, out rocketObj);
 
                 AudioManager.Instance.PlaySFX("goblin_rocket_fire");

@@ -30,7 +30,7 @@ public class GoblinRocketObj : MonoBehaviour
             if(rocketAttackSrc != null)
             {
                 Vector3 tempPos = GameManager.Instance.characterBarGroup.transform.position + new Vector3(0f, 0.2f);
-                GameObject go = Instantiate(rocketAttackSrc, tempPos, Quaternion.identity) as GameObject;
+                GameObject go = Instantiate(rocketAttackSrc, tempPos, Quaternion.identity);
                 if (go != null)
                 {
                     go.transform.localScale = Vector3.one;

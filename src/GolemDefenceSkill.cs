@@ -32,7 +32,6 @@ public class GolemDefenceSkill : MonoBehaviour
         float spawnIntervalTime = 360f / rotPerSec / objectCount; // 한바퀴 360도 도는 동안 얼만큼 간격으로 만들면 되는지 계산
 
         float totalTime = spawnIntervalTime;
-        WaitForSeconds wait = new WaitForSeconds(spawnIntervalTime);
 
         int spawnCount = 0;
 

@@ -118,7 +118,7 @@ public class UIMainManager : MonoBehaviour
             SoundOff();
 		}
 	}
-    System.Collections.IEnumerator AutoLoadGame()
+    IEnumerator AutoLoadGame()
     {
         yield return null;
         LoadingBlockOn();

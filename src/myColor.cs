@@ -9,7 +9,6 @@ public static class myColor
 
     public static Color GetColor(int r, int g, int b, int a = 255)
     {
-        Color color = new Color(r * multiple, g * multiple, b * multiple, a * multiple);
-        return color;
+        return new Color(r * multiple, g * multiple, b * multiple, a * multiple);
     }
 }
