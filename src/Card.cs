@@ -246,7 +246,7 @@ public class Card : MonoBehaviour
 					CHARACTERTYPE charType;
 					while(true)
 					{
-						charType = (CHARACTERTYPE)Random.Range(3, 15);
+						charType = (CHARACTERTYPE)Random.Range(3, (int)CHARACTERTYPE.CHARACTERTYPE_END);
 						if(!GameManager.Instance.CheckHaveCharacterType(charType))
 							break;
 					}

@@ -78,7 +78,7 @@ public class CardCenterChecker : MonoBehaviour
 
         if (cardSrc != null)
         {
-            for (int i = 0; i < 15; i++)
+            for (int i = 0; i < (int)CHARACTERTYPE.CHARACTERTYPE_END; i++)
             {
                 var temp = Instantiate(cardSrc, transform);
                 if (temp != null)

@@ -101,7 +101,7 @@ public class PlayerInfo : MonoBehaviour
         ObscuredPrefs.SetBool(CHARACTER + 1, true);
         ObscuredPrefs.SetBool(CHARACTER + 2, true);
 
-        for (int i = 0; i < 15; ++i)
+        for (int i = 0; i < (int)CHARACTERTYPE.CHARACTERTYPE_END; ++i)
         {
             if (ObscuredPrefs.GetBool(CHARACTER + i, false))
             {
