@@ -258,8 +258,7 @@ public class Ball : MonoBehaviour
                 bool isLineType = true;
                 for (int i = 1; i < heightSave.Count; i++)
                 {
-                    int isBeforeNum = i - 1;
-                    if(Mathf.Abs(heightSave[i] - heightSave[isBeforeNum]) > 0.2f)
+                    if(Mathf.Abs(heightSave[i] - heightSave[i - 1]) > 0.2f)
                     {
                         isLineType = false;
                     }

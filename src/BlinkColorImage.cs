@@ -14,7 +14,7 @@ public class BlinkColorImage : MonoBehaviour
     public Color originalColor = Color.white;
     public Color targetColor = Color.white;
 
-    Image mySprite;
+    Image myImage;
         
     float blinkTotalTime = 0;
     bool visibleOn = false;
@@ -22,10 +22,10 @@ public class BlinkColorImage : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        mySprite = GetComponent<Image>();
-        if (mySprite == null)
+        myImage = GetComponent<Image>();
+        if (myImage == null)
         {
-            mySprite = GetComponentInChildren<Image>();
+            myImage = GetComponentInChildren<Image>();
         }
     }
 
@@ -49,9 +49,9 @@ public class BlinkColorImage : MonoBehaviour
         // coroutine restarts.
         WaitForSeconds wait = new WaitForSeconds(blinkStopTime);
 
-        if (mySprite != null)
+        if (myImage != null)
         {
-            newColor = mySprite.color;
+            newColor = myImage.color;
         }
 
         while (true)
@@ -77,9 +77,9 @@ public class BlinkColorImage : MonoBehaviour
             }
             newColor = Color.Lerp(fromColor, toColor, ratio);
 
-            if (mySprite != null)
+            if (myImage != null)
             {
-                mySprite.color = newColor;
+                myImage.color = newColor;
             }
 
             if (blinkTotalTime >= blinkIntervalTime)
@@ -88,7 +88,7 @@ public class BlinkColorImage : MonoBehaviour
                 visibleOn = !visibleOn;
                 yield return wait;
             }
-            yield return null; ;
+            yield return null;
         }
     }
 }

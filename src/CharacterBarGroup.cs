@@ -101,13 +101,13 @@ public class CharacterBarGroup : MonoBehaviour
         }
     }
 
-    public void AddCharacter(Character cha, int num)
+    public void AddCharacter(Character cha, int index)
     {
         if (characterList != null)
         {
             if (!characterList.Contains(cha))
             {
-                characterList.Insert(num,cha);
+                characterList.Insert(index,cha);
                 cha.transform.SetParent(this.transform);
                 cha.transform.localPosition = new Vector3(0, -3, 0);
                 var barPos = new Vector3(0f, 0.88f, 0f);
@@ -145,7 +145,7 @@ public class CharacterBarGroup : MonoBehaviour
                 {
                     bar.transform.localPosition = barPos;
                     bar.transform.localScale = Vector3.one;
-                    barList.Insert(num, bar.transform);
+                    barList.Insert(index, bar.transform);
                 }
             }
 
@@ -156,13 +156,13 @@ public class CharacterBarGroup : MonoBehaviour
 
     public int RemoveCharacter(Character cha)
     {
-        int num = -99;
+        int removedIndex = -99;
 
         if (characterList != null)
         {
             if (characterList.Contains(cha))
             {
-                num = characterList.IndexOf(cha);
+                removedIndex = characterList.IndexOf(cha);
                 characterList.Remove(cha);
 
                 cha.Disappear();
@@ -172,8 +172,8 @@ public class CharacterBarGroup : MonoBehaviour
                     GameManager.Instance.myChartypeSet.Remove(cha.myType);
                 }
                
-                Destroy(barList[num].gameObject);
-                barList.RemoveAt(num);
+                Destroy(barList[removedIndex].gameObject);
+                barList.RemoveAt(removedIndex);
             }
 
             characterCount = characterList.Count;
@@ -184,7 +184,7 @@ public class CharacterBarGroup : MonoBehaviour
             SetCharacterPos(characterCount);
         }
 
-        return num;
+        return removedIndex;
     }
 
     public void StopSkill()

@@ -33,7 +33,7 @@ public class CharacterCard : MonoBehaviour
     /// One portrait per hero class, picked by SetCharacter; if a sprite is left unassigned, the
     /// card keeps its current picture instead of blanking it.
     /// </summary>
-    [HeaderAttribute("CharacterType")]
+    [Header("CharacterType")]
     [SerializeField] private Sprite archerCard;
     [SerializeField] private Sprite babarianCard;
     [SerializeField] private Sprite berserkerCard;
@@ -90,14 +90,14 @@ public class CharacterCard : MonoBehaviour
         isSelected = false;
     }
 
-    public void SetCharacter(Character charType)
+    public void SetCharacter(Character character)
     {
-        myCharacter = charType;
+        myCharacter = character;
 
         // The displayed name is looked up by type through PlayerInfo; this is skipped when no text
         // component is assigned or no character is given.
-        if (textImage != null && charType != null)
-            textImage.text = PlayerInfo.Instance.GetCharacterTypeText(charType.myType);
+        if (textImage != null && character != null)
+            textImage.text = PlayerInfo.Instance.GetCharacterTypeText(character.myType);
 
         if (myCharacter != null)
         {

@@ -98,11 +98,11 @@ public class Enemy : MonoBehaviour
         isBoss = false;
 
         //스프라이트 원상태로.
-        SkinnedMeshRenderer smr2 = GetComponentInChildren<SkinnedMeshRenderer>();
+        SkinnedMeshRenderer smr = GetComponentInChildren<SkinnedMeshRenderer>();
         Color nowColor = Color.white;
-        if (smr2)
+        if (smr)
         {
-            smr2.material.SetColor("_Color", nowColor);
+            smr.material.SetColor("_Color", nowColor);
         }
 
         slowRatio = 1.0f;
@@ -122,10 +122,10 @@ public class Enemy : MonoBehaviour
     {
         yield return 0;
 
-        SkinnedMeshRenderer smr2 = GetComponentInChildren<SkinnedMeshRenderer>();
-        if (smr2)
+        SkinnedMeshRenderer smr = GetComponentInChildren<SkinnedMeshRenderer>();
+        if (smr)
         {
-            smr2.sortingLayerName = "Enemy";
+            smr.sortingLayerName = "Enemy";
         }
 
         yield return 0;
@@ -421,8 +421,8 @@ public class Enemy : MonoBehaviour
             else if(ball is ReaperBall)
             {
                 ReaperBall trueBall = ball as ReaperBall;
-                float num = UnityEngine.Random.Range(0, 100.0f);
-                if(num <= trueBall.deathPercent)
+                float roll = UnityEngine.Random.Range(0, 100.0f);
+                if(roll <= trueBall.deathPercent)
                 {
                     ParticleManager.Instance.PlayEnemySuddenDeath(transform.position, Quaternion.identity, 1.0f);
                     enemyHealth.GivePercentDamage(1.0f);
@@ -438,9 +438,9 @@ public class Enemy : MonoBehaviour
             {
                 BerserkerBall trueBall = ball as BerserkerBall;
 
-                float num = UnityEngine.Random.Range(0, 100.0f);
+                float roll = UnityEngine.Random.Range(0, 100.0f);
 
-                if (num <= trueBall.criticalPercent)
+                if (roll <= trueBall.criticalPercent)
                 {
                     trueBall.CriticalSuccess();
                     enemyHealth.GiveDamage(ball.damage * (int)GameManager.Instance.BALLDAMAGEUP
@@ -464,8 +464,8 @@ public class Enemy : MonoBehaviour
             }
             else if(ball is JokerBall || ball is MageWarriorBall)
             {
-                int num = (int)GameManager.Instance.MAGICDAMAGEUP > (int)GameManager.Instance.PHYSICSDAMAGEUP ? (int)GameManager.Instance.MAGICDAMAGEUP : (int)GameManager.Instance.PHYSICSDAMAGEUP;
-                enemyHealth.GiveDamage(ball.damage * (int)GameManager.Instance.BALLDAMAGEUP * num);
+                int damageUp = (int)GameManager.Instance.MAGICDAMAGEUP > (int)GameManager.Instance.PHYSICSDAMAGEUP ? (int)GameManager.Instance.MAGICDAMAGEUP : (int)GameManager.Instance.PHYSICSDAMAGEUP;
+                enemyHealth.GiveDamage(ball.damage * (int)GameManager.Instance.BALLDAMAGEUP * damageUp);
             }
         }
     }

@@ -62,8 +62,8 @@ public class EnemyManager : MonoBehaviour
             enemyTypeList.Add(ENEMYTYPE.GOLEM_1);
             enemyTypeList.Add(ENEMYTYPE.GOBLIN_1);
             enemyTypeList.Add(ENEMYTYPE.SLIME_1);
-            int num = UnityEngine.Random.Range(0, enemyTypeList.Count);
-            type = enemyTypeList[num];
+            int index = UnityEngine.Random.Range(0, enemyTypeList.Count);
+            type = enemyTypeList[index];
         }
         else if (StageManager.Instance.STAGENUMBER <= 10)
         {
@@ -72,8 +72,8 @@ public class EnemyManager : MonoBehaviour
             enemyTypeList.Add(ENEMYTYPE.GOLEM_2);
             enemyTypeList.Add(ENEMYTYPE.GOBLIN_2);
             enemyTypeList.Add(ENEMYTYPE.SLIME_2);
-            int num = UnityEngine.Random.Range(0, enemyTypeList.Count);
-            type = enemyTypeList[num];
+            int index = UnityEngine.Random.Range(0, enemyTypeList.Count);
+            type = enemyTypeList[index];
         }
         else if (StageManager.Instance.STAGENUMBER <= 15)
         {
@@ -82,8 +82,8 @@ public class EnemyManager : MonoBehaviour
             enemyTypeList.Add(ENEMYTYPE.GOLEM_3);
             enemyTypeList.Add(ENEMYTYPE.GOBLIN_3);
             enemyTypeList.Add(ENEMYTYPE.SLIME_3);
-            int num = UnityEngine.Random.Range(0, enemyTypeList.Count);
-            type = enemyTypeList[num];
+            int index = UnityEngine.Random.Range(0, enemyTypeList.Count);
+            type = enemyTypeList[index];
         }
         else if (StageManager.Instance.STAGENUMBER <= 20)
         {
@@ -92,8 +92,8 @@ public class EnemyManager : MonoBehaviour
             enemyTypeList.Add(ENEMYTYPE.GOLEM_4);
             enemyTypeList.Add(ENEMYTYPE.GOBLIN_4);
             enemyTypeList.Add(ENEMYTYPE.SLIME_4);
-            int num = UnityEngine.Random.Range(0, enemyTypeList.Count);
-            type = enemyTypeList[num];
+            int index = UnityEngine.Random.Range(0, enemyTypeList.Count);
+            type = enemyTypeList[index];
         }
         else
         {
@@ -107,8 +107,8 @@ public class EnemyManager : MonoBehaviour
         GameObject enemy = null;
         spawnEnemyType = type;
 
-        int num = UnityEngine.Random.Range(0, 3);
-        switch(num)
+        int lane = UnityEngine.Random.Range(0, 3);
+        switch(lane)
         {
             case 0:
                 spawnPos.x = (-0.6f);

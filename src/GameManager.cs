@@ -536,14 +536,14 @@ public class GameManager : MonoBehaviour
 	public bool CheckHaveCharacterType(CHARACTERTYPE charType){
         return myChartypeSet.Contains(charType);
     }
-    public void AddCharacter(CHARACTERTYPE type, int num){
+    public void AddCharacter(CHARACTERTYPE type, int index){
 		GameObject newObj = null;
 		CharacterSpawnManager.Instance.SpawnCharacter(type, out newObj, true);
 
 		if (newObj != null) {
 			var cha = newObj.GetComponent<Character>();
 			if (cha != null) {
-				characterBarGroup.AddCharacter(cha, num);
+				characterBarGroup.AddCharacter(cha, index);
 			}
 			myChartypeSet.Add(type);
 		}

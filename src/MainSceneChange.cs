@@ -23,7 +23,7 @@ public class MainSceneChange : MonoBehaviour
 	{
 		isChangeOnOver = false;
 		isChangeOffOver = false;
-		StartCoroutine(Test());
+		StartCoroutine(ChangeOnThenOff());
 	}
 
 	public void ChangeOn()
@@ -45,7 +45,7 @@ public class MainSceneChange : MonoBehaviour
 		}
 	}
 
-	IEnumerator Test()
+	IEnumerator ChangeOnThenOff()
 	{
 		ChangeOn();
 		yield return new WaitForSeconds(2f);

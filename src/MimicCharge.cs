@@ -24,10 +24,10 @@ public class MimicCharge : EnemySkill
 
         enemyMimic.enemy.isReactionHit = false;
 
-        Vector2 targetPos = GameManager.Instance.characterBarGroup.transform.position - transform.position;
+        Vector2 toTarget = GameManager.Instance.characterBarGroup.transform.position - transform.position;
         prevPosition = transform.position;
 
-        targetDir = targetPos.normalized;
+        targetDir = toTarget.normalized;
 
         StartCoroutine(MoveToPlayer());
 

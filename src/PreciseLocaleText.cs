@@ -9,9 +9,9 @@ public class PreciseLocaleText : MonoBehaviour
 {
     void Start()
     {
-        Text texts = this.GetComponent<Text>();
+        Text text = GetComponent<Text>();
 
-        texts.text = string.Format("LANGUAGE ID: {0} \nLANGUAGE: {1} \n REGION: {2} \n CURRENCY CODE: {3} \n CURRENCY SYMBOL: {4}",
+        text.text = string.Format("LANGUAGE ID: {0} \nLANGUAGE: {1} \n REGION: {2} \n CURRENCY CODE: {3} \n CURRENCY SYMBOL: {4}",
           PreciseLocale.GetLanguageID(),
           PreciseLocale.GetLanguage(),
           PreciseLocale.GetRegion(),

@@ -70,7 +70,7 @@ public class SkillCutScene : MonoBehaviour {
         Destroy(this.gameObject);
     }
 
-    public void SetCharacterType(CHARACTERTYPE charType, int num = 1) {
+    public void SetCharacterType(CHARACTERTYPE charType, int skillNum = 1) {
         switch(charType) {
             case CHARACTERTYPE.MAGE:
                 if (charImgae && mageSprite) charImgae.sprite = mageSprite;
@@ -122,7 +122,7 @@ public class SkillCutScene : MonoBehaviour {
                 break;
             case CHARACTERTYPE.MAGEWARRIOR:
                 if (charImgae && mageWarriorSprite) charImgae.sprite = mageWarriorSprite;
-                if (num == 1) {
+                if (skillNum == 1) {
                     if (bgImage) bgImage.sprite = meleeBG;
                 } else {
                     if (bgImage) bgImage.sprite = magicBG;

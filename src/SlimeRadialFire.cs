@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class SlimeRadialFire : EnemySkill
 {
-    private EnemySlime enemyType = null;
+    private EnemySlime enemySlime = null;
     
     public int fireCount = 3;
 
@@ -17,19 +17,19 @@ public class SlimeRadialFire : EnemySkill
 
     private void Awake()
     {
-        enemyType = GetComponent<EnemySlime>();
+        enemySlime = GetComponent<EnemySlime>();
     }
 
     public override void Skill()
     {
-        if(enemyType.enemy.isDie)
+        if(enemySlime.enemy.isDie)
             return;
 
-        enemyType.enemy.isReactionHit = false;
+        enemySlime.enemy.isReactionHit = false;
         
-        enemyType.enemy.enemyShadow.DontMove();
+        enemySlime.enemy.enemyShadow.DontMove();
         
-        enemyType.Jump();
+        enemySlime.Jump();
         
         // fire
         StartCoroutine(SkillCoroutine());
@@ -66,10 +66,10 @@ public class SlimeRadialFire : EnemySkill
 
         yield return new WaitForSeconds(0.3f);
         
-        enemyType.enemy.enemyShadow.DoMove();
+        enemySlime.enemy.enemyShadow.DoMove();
         
-        enemyType.SkillOverReCoolTime();
+        enemySlime.SkillOverReCoolTime();
         
-        enemyType.enemy.isReactionHit = true;
+        enemySlime.enemy.isReactionHit = true;
     }
 }

@@ -104,27 +104,27 @@ public class SocialPlatformManager : MonoBehaviour
     }
     public void CharacterHaveNumberCheck()
     {
-        int num = PlayerInfo.Instance.myHaveCharacterList.Count;
+        int characterCount = PlayerInfo.Instance.myHaveCharacterList.Count;
 
-        if (num >= 4)
+        if (characterCount >= 4)
         {
             // 첫 캐릭터 획득
             ReportAchievementProgress("YOUR_ACHIEVEMENT_ID_FIRST_CHARACTER", 100);
             Debug.Log("achievement_get_first_character");
         }
-        if (num >= 5)
+        if (characterCount >= 5)
         {
             // 5개 캐릭터 획득
             ReportAchievementProgress("YOUR_ACHIEVEMENT_ID_5_CHARACTER", 100);
             Debug.Log("achievement_get_first_character");
         }
-        if (num >= 10)
+        if (characterCount >= 10)
         {
             // 10개 캐릭터 획득
             ReportAchievementProgress("YOUR_ACHIEVEMENT_ID_10_CHARACTER", 100);
             Debug.Log("achievement_get_10_character");
         }
-        if (num >= 15)
+        if (characterCount >= (int)CHARACTERTYPE.CHARACTERTYPE_END)
         {
             // 모든 캐릭터 획득
             ReportAchievementProgress("YOUR_ACHIEVEMENT_ID_ALL_CHARACTER", 100);

@@ -222,7 +222,7 @@ public class UIManager : MonoBehaviour
     /// <summary>
     /// 스킬 컷씬을 추가. 인자로 스킬의 캐릭터타입이 들어옴
     /// </summary>
-    public void AddSkillCutScene(CHARACTERTYPE charType, int num = 1)
+    public void AddSkillCutScene(CHARACTERTYPE charType, int skillNum = 1)
     {
         if (skillCutSrc != null)
         {
@@ -230,7 +230,7 @@ public class UIManager : MonoBehaviour
             SkillCutScene script = obj.GetComponent<SkillCutScene>();
             if (script != null)
             {
-                script.SetCharacterType(charType, num);
+                script.SetCharacterType(charType, skillNum);
             }
             RectTransform skillRect = obj.transform as RectTransform;
             skillRect.anchoredPosition3D = Vector3.zero;

@@ -55,10 +55,10 @@ namespace Percent
 			{
 				if(instance == null)
 				{
-					var instances = FindObjectOfType(typeof(CrossMarketingManager)) as CrossMarketingManager;
+					var found = FindObjectOfType(typeof(CrossMarketingManager)) as CrossMarketingManager;
 
-					if (instances != null)
-						instance = instances.GetComponent<CrossMarketingManager>();
+					if (found != null)
+						instance = found.GetComponent<CrossMarketingManager>();
 
 					if (instance == null)
 					{

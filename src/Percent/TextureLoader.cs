@@ -133,14 +133,14 @@ namespace Percent
                 (marketDatas[MarketingDataLoader.DATA_MAIN].gameId,
                     marketDatas[MarketingDataLoader.DATA_MAIN].imageUrl))
             {// 광고 UI에 표시할 메인 이미지 캐시 파일 존재.
-                Texture2D loadedSub = imgManager.loadTextureFromCache("percentGameImgFileName" + marketDatas[MarketingDataLoader.DATA_MAIN].gameId);
-                if (loadedSub == null)
+                Texture2D loadedMain = imgManager.loadTextureFromCache("percentGameImgFileName" + marketDatas[MarketingDataLoader.DATA_MAIN].gameId);
+                if (loadedMain == null)
                 {
                     StartCoroutine(getMainTexture(marketDatas[MarketingDataLoader.DATA_MAIN].gameId, marketDatas[MarketingDataLoader.DATA_MAIN].imageUrl));
                 }
                 else
                 {
-                    viewManager.main.texture = loadedSub;
+                    viewManager.main.texture = loadedMain;
                     isLoad[1] = true;
                     ifDoneJobAboutAllTextureThenCallBack();
                 }
