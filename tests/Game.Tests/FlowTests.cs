@@ -1,4 +1,4 @@
-// Rule tests of the run's flow in the game scene, for the branches that no job test takes: a tap on the launch panel
+// Rule tests of the run's flow in the game scene, for the branches that no play-through takes: a tap on the launch panel
 // without a pull starts the run; a stunned bar stays put and a swipe up with nothing charged opens no skill; the bar
 // sends a hero's own ball back faster.
 using System.Linq;

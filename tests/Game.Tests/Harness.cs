@@ -1,4 +1,4 @@
-// Starts each job from a clean engine: every object dropped, time at zero, a fresh PlayerPrefs file and data folder;
+// Starts each test from a clean engine: every object dropped, time at zero, a fresh PlayerPrefs file and data folder;
 // then runs the game's own start and the player's commands, capturing what the game prints.
 using System;
 using System.IO;
